@@ -1,0 +1,110 @@
+using System.Runtime.InteropServices;
+using CFramework;
+
+using UnityEngine;
+using System.Collections;
+
+public class SecretModel
+{
+	public string type;
+	public string secret;
+}
+
+public class NativelyInteract : CSingleton<CALMEZONativelyInteract>
+{
+
+	#region	API
+
+	[DllImport ("__Internal")]
+	private static extern string GetParameter ();
+
+	[DllImport ("__Internal")]
+	private static extern void OpenWeb (string response);
+
+	[DllImport ("__Internal")]
+	private static extern void StopUnity (int page);
+
+	[DllImport ("__Internal")]
+	private static extern string NGetLonLat ();
+
+	[DllImport ("__Internal")]
+	private static extern int NIsLogIn ();
+
+	#endregion
+
+	private NativelyInteract ()
+	{
+	}
+
+	public Hashtable GetCommonParam ()
+	{
+		string result = string.Empty;
+
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        result = currentActivity.Call<string>("GetParameter");
+
+        Debug.Log ("YX_LOG_GetCommonParam : " + result);
+
+        Hashtable hash = (Hashtable)JSON.JsonDecode (result);
+        return hash;
+	}
+
+	public void ShowH5 (string response)
+	{
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        currentActivity.Call("OpenWeb",response);
+	}
+
+	public void CloseUnity (int page = 0)
+	{
+		Debug.Log ("YX_MJ_CloseUnity" + page);
+
+
+
+		#if UNITY_ANDROID
+			LogIn._instance.HideLogIn ();//在入口为登录界面的时候，需要先关掉登录 UI，否则返回会引起 crash
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        currentActivity.Call("StopUnity",page);
+
+		#elif UNITY_IOS
+			StopUnity (page);
+		#endif
+	}
+
+	// / <summary>
+	// / Gets the lon lat.
+	// / @desc: 获取地理位置经纬度
+	// / @params:
+	// / @return: string (xxx,xxx)
+	// / </summary>
+	public string GetLonLat ()
+	{
+
+		string result = "116.4762,39.98814";
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        result = currentActivity.Call<string>("NGetLonLat");
+
+		return result;
+	}
+
+	// / <summary>
+	// / Ises the log in.
+	// / </summary>
+	// / @desc 是否登录
+	// / @params:
+	// / @return: 1：登录 0： 未登录
+	public int IsLogIn ()
+	{
+
+		int result = 0;
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        result = currentActivity.Call<int>("NIsLogIn");
+
+		return result;
+	}
+}

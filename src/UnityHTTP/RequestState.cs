@@ -1,0 +1,11 @@
+namespace UnityHTTP
+{
+    public delegate void ContentsChangedDelegate();
+
+    public enum RequestState
+    {
+        Waiting,
+        Reading,
+        Done
+    }
+}
