@@ -1,0 +1,75 @@
+// Stand-in for Vuforia: cloud recognition, image targets and the camera device; the Driver plays the camera's findings.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Vuforia
+{
+    public interface ICloudRecoEventHandler
+    {
+        void OnNewSearchResult(TargetFinder.TargetSearchResult targetSearchResult);
+    }
+
+    public interface ITrackableEventHandler
+    {
+        void OnTrackableStateChanged(TrackableBehaviour.Status previousStatus, TrackableBehaviour.Status newStatus);
+    }
+
+    public class TargetFinder
+    {
+        public class TargetSearchResult
+        {
+            public string TargetName;
+            public string MetaData;
+        }
+    }
+
+    public class CloudRecoBehaviour : MonoBehaviour
+    {
+        public bool CloudRecoEnabled = true;
+        internal readonly List<ICloudRecoEventHandler> handlers = new List<ICloudRecoEventHandler>();
+        public void RegisterEventHandler(ICloudRecoEventHandler eventHandler) { if (!handlers.Contains(eventHandler)) handlers.Add(eventHandler); }
+        public bool UnregisterEventHandler(ICloudRecoEventHandler eventHandler) { return handlers.Remove(eventHandler); }
+    }
+
+    public class TrackableBehaviour : MonoBehaviour
+    {
+        public enum Status { NOT_FOUND, DETECTED, TRACKED, EXTENDED_TRACKED }
+        readonly List<ITrackableEventHandler> handlers = new List<ITrackableEventHandler>();
+        public string TrackableName { get; internal set; }
+        public Status CurrentStatus { get; private set; }
+
+        public void RegisterTrackableEventHandler(ITrackableEventHandler trackableEventHandler)
+        {
+            if (!handlers.Contains(trackableEventHandler)) handlers.Add(trackableEventHandler);
+        }
+
+        public bool UnregisterTrackableEventHandler(ITrackableEventHandler trackableEventHandler) { return handlers.Remove(trackableEventHandler); }
+
+        internal void Report(Status status)
+        {
+            Status previous = CurrentStatus;
+            CurrentStatus = status;
+            foreach (ITrackableEventHandler h in handlers.ToArray()) h.OnTrackableStateChanged(previous, status);
+        }
+    }
+
+    public class ImageTargetBehaviour : TrackableBehaviour { }
+
+    public class CameraDevice
+    {
+        public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_TRIGGERAUTO, FOCUS_MODE_CONTINUOUSAUTO, FOCUS_MODE_INFINITY, FOCUS_MODE_MACRO }
+
+        public static CameraDevice Instance { get; } = new CameraDevice();
+        // The AR camera runs from the app's start until stopped; its torch only lights while it runs.
+        public bool Started { get; private set; } = true;
+        public bool TorchOn { get; private set; }
+        public FocusMode Focus { get; private set; }
+
+        public bool Start() { Started = true; return true; }
+        public bool Stop() { Started = false; TorchOn = false; return true; }
+        public bool SetFlashTorchMode(bool on) { if (on && !Started) return false; TorchOn = on; return true; }
+        public bool SetFocusMode(FocusMode mode) { Focus = mode; return true; }
+
+        internal void Reset() { Started = true; TorchOn = false; Focus = FocusMode.FOCUS_MODE_NORMAL; }
+    }
+}
