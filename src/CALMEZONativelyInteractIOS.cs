@@ -10,7 +10,7 @@ public class SecretModel
 	public string secret;
 }
 
-public class NativelyInteract : CSingleton<CALMEZONativelyInteract>
+public class CALMEZONativelyInteract : CSingleton<CALMEZONativelyInteract>
 {
 
 	#region	API
@@ -32,7 +32,7 @@ public class NativelyInteract : CSingleton<CALMEZONativelyInteract>
 
 	#endregion
 
-	private NativelyInteract ()
+	private CALMEZONativelyInteract ()
 	{
 	}
 
@@ -106,5 +106,26 @@ public class NativelyInteract : CSingleton<CALMEZONativelyInteract>
         result = currentActivity.Call<int>("NIsLogIn");
 
 		return result;
+	}
+
+	public void PushAV (string json)
+	{
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        currentActivity.Call("PushAV",json);
+	}
+
+	public void GetAndroidKeyboard (string text)
+	{
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        currentActivity.Call("GetAndroidKeyboard",text);
+	}
+
+	public void PostProcdutResultCode (int code)
+	{
+        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        currentActivity.Call("PostProcdutResultCode",code);
 	}
 }

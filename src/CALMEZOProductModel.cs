@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using CFramework;
 
 public class CALMEZOProductModel {
 	
@@ -28,7 +29,7 @@ public class CALMEZOProductModel {
 		CALMEZOProductModel productM = new CALMEZOProductModel();
 		productM.message = (string)hash["message"];
 		productM.result = (int)hash["result"];
-		CALMEZONativelyInteract.GetInstance().PostProcdutResultCode(productM.result);
+		CSingleton<CALMEZONativelyInteract>.Instance().PostProcdutResultCode(productM.result);
 		if (productM.result == 1) {
 			productM.body = (Hashtable)hash["body"];
 			if (productM.body.Contains("hongbao")) {

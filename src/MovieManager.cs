@@ -15,6 +15,11 @@ public class MovieManager : CFramework.MonoSingleton<MovieManager>
     /// 之前的碎片材质
     /// </summary>
     Texture texture;
+
+    void Start()
+    {
+        mpc = CFramework.MonoSingleton<GameObjectManager>.Instance().videoPlane.GetComponent<MediaPlayerCtrl>();
+    }
     /// <summary>
     /// 播放视频
     /// </summary>

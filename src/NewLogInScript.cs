@@ -5,6 +5,7 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
 using Ionic.Zlib;
+using CFramework;
 
 
 /// <summary>
@@ -108,8 +109,8 @@ public class NewLogInScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         // Done in Start rather than Awake so the input fields found in Awake are already set.
-        ForInputFieldEvent.Get(phoneInputField.gameObject).onClick = OnClickPhoneInputField;
-        ForInputFieldEvent.Get(passwordInputField.gameObject).onClick = OnClickPasswordInputField;
+        EventTriggerListener.Get(phoneInputField.gameObject).OnClick = OnClickPhoneInputField;
+        EventTriggerListener.Get(passwordInputField.gameObject).OnClick = OnClickPasswordInputField;
     }
 	
 	// Update is called once per frame

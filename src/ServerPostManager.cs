@@ -317,6 +317,20 @@ public class ServerPostManager : MonoBehaviour
     //服务器请求部分
     public void SendServerRequest()
     {
+        CFramework.CSingleton<YXNet>.Instance().GetArLbsData((list) =>
+        {
+            if (list.Count > 0)
+            {
+                YXArLbsModel lbs = list[0];
+                lbsInfoDic["type"] = lbs.type.ToString();
+                lbsInfoDic["img"] = lbs.img;
+                lbsInfoDic["distance"] = lbs.distance.ToString();
+                lbsInfoDic["direction"] = ((int)lbs.direction).ToString();
+                lbsInfoDic["url"] = lbs.url;
+                lbsInfoDic["content"] = lbs.content;
+                CFramework.CSingleton<YXNet>.Instance().sendSuccessful = true;
+            }
+        });
     }
     //获取广告种类
     public PostType GetPushType(Dictionary<string, string> lbsInfoDic)

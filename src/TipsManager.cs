@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using PostModel;
 using UnityEngine;
 using CFramework;
 

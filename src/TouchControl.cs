@@ -1,5 +1,4 @@
 using CFramework;
-using UnityEngine.Rendering;
 using UnityEngine;
 
 public enum FingerDirection

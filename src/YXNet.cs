@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using UnityHTTP;
 using CFramework;
@@ -9,6 +8,7 @@ using System;
 
 public class YXNet : Singleton<YXNet>
 {
+    public bool sendSuccessful;
     private YXNet()
     {
     }
@@ -361,7 +361,7 @@ public class YXNet : Singleton<YXNet>
     /// <param name="key"></param>
     /// <param name="invite_code"></param>
     /// <param name="YXResponse"></param>
-    public void GetInfoData(string key,string invite_code,Action<YXProducModel> YXResponse = null)
+    public void GetInfoData(string key,string invite_code,Action<CALMEZOProductModel> YXResponse = null)
     {
         string locationStr = GetLNString();
         Dictionary<string, string> priParm = new Dictionary<string, string>();
@@ -392,7 +392,7 @@ public class YXNet : Singleton<YXNet>
         request.Send((response) =>
         {
             CDebug.LOG("请求结果~" + response.response.Text);
-            YXProducModel model = JsonUtility.FromJson<YXProducModel>(response.response.Text);
+            CALMEZOProductModel model = CALMEZOProductModel.initWithHashTable((System.Collections.Hashtable)JSON.JsonDecode(response.response.Text));
             YXResponse(model);
         }
         );
@@ -402,7 +402,7 @@ public class YXNet : Singleton<YXNet>
     /// 获取ARLBS的数据
     /// </summary>
     /// <param name="YXResponse">请求闭包</param>
-    public void GetArLbsData(Action<List<YXARLbsModel>> YXResponse = null)
+    public void GetArLbsData(Action<List<YXArLbsModel>> YXResponse = null)
     {
         string locationStr = GetLNString();
         Dictionary<string, string> priParm = new Dictionary<string, string>();
@@ -422,11 +422,11 @@ public class YXNet : Singleton<YXNet>
                     {
                         Dictionary<string, object> dict1 = dict["body"] as Dictionary<string, object>;
                         List<object> list = (List<object>)dict1["list"];
-                        List<YXARLbsModel> yxARLbsModel = new List<YXARLbsModel>();
+                        List<YXArLbsModel> yxARLbsModel = new List<YXArLbsModel>();
                         for (int i = 0; i < list.Count; i++)
                         {
                             Dictionary<string, object> dt = (Dictionary<string, object>)list[i];
-                            YXARLbsModel yx = dt.ConvertDic<YXARLbsModel>();
+                            YXArLbsModel yx = dt.ConvertDic<YXArLbsModel>();
                             yxARLbsModel.Add(yx);
                         }
                         YXResponse(yxARLbsModel);

@@ -1,0 +1,8 @@
+public enum BottomMenuState
+{
+	Scan,
+	Discover,
+	User,
+	SpaceTime,
+	Other
+}

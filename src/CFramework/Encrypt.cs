@@ -1,0 +1,22 @@
+using System;
+using System.Text;
+
+namespace CFramework
+{
+    public class Encrypt
+    {
+        /// <summary>
+        /// Lower-case hex MD5 of the UTF-8 bytes.
+        /// </summary>
+        public static string MD5(string str)
+        {
+            byte[] hash = System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(str));
+            return Convert.ToHexString(hash).ToLowerInvariant();
+        }
+
+        public static string Base64Encode(string str)
+        {
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(str));
+        }
+    }
+}

@@ -1,0 +1,8 @@
+public enum LogInVideoState
+{
+	LogInSticking,
+	DontLogInSticking,
+	LogInLeaveCard,
+	DontLogInLeaveCard,
+	Other
+}

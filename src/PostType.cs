@@ -1,0 +1,6 @@
+public enum PostType
+{
+	Word,
+	Position,
+	Other
+}

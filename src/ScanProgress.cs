@@ -1,0 +1,8 @@
+public enum ScanProgress
+{
+	DontScan,
+	Scanning,
+	ScanFailed,
+	ScanSucessful,
+	Other
+}

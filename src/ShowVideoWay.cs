@@ -1,0 +1,6 @@
+public enum ShowVideoWay
+{
+	LeaveCard,
+	Sticking,
+	Other
+}

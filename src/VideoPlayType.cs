@@ -1,0 +1,7 @@
+public enum VideoPlayType
+{
+	first,
+	second,
+	thrid,
+	fourth
+}
