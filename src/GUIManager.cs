@@ -23,6 +23,7 @@ public class GUIManager : MonoSingleton<GUIManager>
 		}
 		else
 		{
+			ui.SetActive(true);
 			ui.transform.SetAsLastSibling();
 		}
 		ui.GetComponentInChildren<BaseUIControl>().InitData(param);

@@ -120,6 +120,8 @@ namespace UnityEngine
         {
             GameObject go = Need(path);
             if (go == null || !Reachable(go, path)) return false;
+            Send<IPointerDownHandler>(go, h => h.OnPointerDown(Pointer(go)));
+            Send<IPointerUpHandler>(go, h => h.OnPointerUp(Pointer(go)));
             Send<IPointerClickHandler>(go, h => h.OnPointerClick(Pointer(go)));
             Step();
             return true;
