@@ -382,9 +382,7 @@ public class ServerPostManager : MonoBehaviour
         Texture2D texture2D = new Texture2D(512, 512);
         texture2D = www.texture;
         byte[] bytes = texture2D.EncodeToPNG();
-        // Writes to a path relative to the working directory; on a device this folder may not
-        // exist, and the throw would skip setting the background.
-        File.WriteAllBytes(filePath, bytes);
+        File.WriteAllBytes(Path.Combine(Application.persistentDataPath, Path.GetFileName(filePath)), bytes);
         bg.GetComponent<RawImage>().texture = texture2D;
         print("iiiiii  texture  load  finished");
     }

@@ -17,8 +17,7 @@ public class TestServerInfo : MonoBehaviour {
 	public GameObject compassFather;
 
 	/// <summary>
-	/// Path under Assets only exists in the editor project folder; each loaded image overwrites
-	/// this file.
+	/// Its file name is saved under persistentDataPath; each loaded image overwrites that file.
 	/// </summary>
 	string filePath = "Assets/Resources/ssss.png";
 	WWW www;
@@ -150,7 +149,7 @@ public class TestServerInfo : MonoBehaviour {
 		yield return www;
 		texture2D = www.texture;
 		byte[] bytes = texture2D.EncodeToPNG ();
-		System.IO.File.WriteAllBytes (filePath, bytes);
+		System.IO.File.WriteAllBytes (System.IO.Path.Combine(Application.persistentDataPath, System.IO.Path.GetFileName(filePath)), bytes);
 		bg.GetComponent<UnityEngine.UI.RawImage>().texture = texture2D;
 
 		print ("111load finished");

@@ -291,7 +291,7 @@ namespace UnityEngine
 
         static string F(float f) { return f.ToString("0.###", CultureInfo.InvariantCulture); }
 
-        // One line: active, scale and whatever the object shows (text, interactable, sprite, fill, texture), disabled components.
+        // One line: active, scale, turn (degrees anticlockwise, if any) and whatever the object shows (text, interactable, sprite, fill, texture), disabled components.
         public static string Show(string path)
         {
             GameObject go = Find(path);
@@ -299,6 +299,7 @@ namespace UnityEngine
             Vector3 s = go.transform.localScale;
             StringBuilder sb = new StringBuilder(path + ": active=" + (go.activeInHierarchy ? "true" : go.activeSelf ? "false (parent inactive)" : "false"));
             sb.Append(" scale=" + F(s.x) + "," + F(s.y) + "," + F(s.z));
+            if (go.transform.localEulerAngles.z != 0) sb.Append(" turn=" + F(go.transform.localEulerAngles.z));
             InputField field = go.GetComponent<InputField>();
             Text text = go.GetComponent<Text>();
             if (field != null || text != null) sb.Append(" text=\"" + (field != null ? field.text : text.text).Replace("\n", "\\n") + "\"");
