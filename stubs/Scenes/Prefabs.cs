@@ -132,7 +132,10 @@ public static class Prefabs
         GameObject root = Build.UI("eLogIn");
         Transform t = Build.Make("LogInPanel", root.transform).transform;
         t.gameObject.AddComponent<NewLogInController>();
-        t.gameObject.AddComponent<NewLogInScript>().hintImages = Hints();
+        NewLogInScript script = t.gameObject.AddComponent<NewLogInScript>();
+        script.hintImages = Hints();
+        // the head images signed out and in; the account screen's back takes the second
+        script.logInHeadImage = new[] { Blank.Sprite("head0"), Blank.Sprite("head1") };
         Build.Btn("CloseFatherBtn", Build.Make("LogInCloseShow", t).transform);
         Field("PhoneInputField", Build.Make("PhoneInputImage", t).transform);
         Field("PasswordInputField", Build.Make("PasswordInputImage", t).transform);
