@@ -47,8 +47,7 @@ public class RecordButton : MonoBehaviour
                 loadingImg.GetComponent<Image> ().fillAmount = 1;
                 Everyplay.StopRecording();
 
-                // temp is not reset here, so after an automatic stop the next click runs the stop
-                // branch before recording can start again.
+                temp = false;
                 GetComponent<Image> ().sprite = atlas [0];
                 startRec = false;
 
