@@ -231,7 +231,7 @@ public class pendantUIControl :BaseUIControl
 
         item.transform.Find("checked").GetComponent<Text>().text = themeName;
 
-        item.name = "item" + (Grid.childCount - 1);
+        item.name = "item" + ThemeGrid.childCount;
         
         item.transform.parent = ThemeGrid;
         item.transform.localScale = Vector3.one;

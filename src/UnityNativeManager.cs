@@ -8,12 +8,13 @@ public class UnityNativeManager : MonoBehaviour
 {
 	GameObject modelRoot;
 
-	void Start()
+	void Awake()
 	{
 		CSingleton<YXNet>.Instance().GetRecordPermission((bool permission) => {
 			YXConfigurationManager.recordPermission = permission;
+			// the pendant UI reads the permission when it opens
+			GUIManager.Instance().RequstFirstUI(GUIDefine.GUIEnum.ePendant, null);
 		});
-		GUIManager.Instance().RequstFirstUI(GUIDefine.GUIEnum.ePendant, null);
 	}
 
 	public void SetModelRoot(GameObject go)

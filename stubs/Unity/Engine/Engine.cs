@@ -268,7 +268,8 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        public static string deviceModel { get { return Environment.MachineName; } }
+        /// <summary>The phone's model: UNITY_DEVICE_MODEL, else the machine's name.</summary>
+        public static string deviceModel { get { return Environment.GetEnvironmentVariable("UNITY_DEVICE_MODEL") ?? Environment.MachineName; } }
 
         /// <summary>Stable for this machine: a hash of its name.</summary>
         public static string deviceUniqueIdentifier
