@@ -8,4 +8,18 @@ public class VisionModel
 {
 	public int result;
 	public string message;
+	public Body body;
+
+	[Serializable]
+	public class Body
+	{
+		public News[] list;
+	}
+
+	[Serializable]
+	public class News
+	{
+		public string title;
+		public string url;
+	}
 }
