@@ -62,7 +62,6 @@ public class SecretKeyBTN : MonoBehaviour {
 		if (passwordTrue == false) {
 			ResetInputField(secretKeyInputField);
 		} else {
-			PlayerPrefs.SetString("SecretKey","错误");
 
 		}
 	}

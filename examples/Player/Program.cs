@@ -84,6 +84,7 @@ static class Program
                 Input.SetLocation(F(ll[0]), F(ll[1]));
                 break;
             case "param": Driver.Native("GetParameter", Rest(line, 2)); break;
+            case "net": Application.SetInternetReachable(w[2] == "1"); break;
             default: return false;
         }
         Driver.Step();

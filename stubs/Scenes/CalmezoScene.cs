@@ -16,6 +16,8 @@ public static class CalmezoScene
         GameObject cam = Make("Camera", Make("ARCamera").transform);
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
+        // the AR camera starts the device as the scene loads (again after the app stopped it)
+        CameraDevice.Instance.Start();
         GameObject cardRoot = Make("LeaveCardRoot", cam.transform);
         cardRoot.transform.localScale = Vector3.zero;
         GameObject copy = Make("VideoPlaneCopy", cardRoot.transform);

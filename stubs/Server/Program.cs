@@ -171,6 +171,7 @@ public static class BackendServer
                 case "/os/product/info":
                 {
                     var product = data["products"][Get("key")];
+                    if (Get("invite_code") != "") Console.WriteLine($"Product {Get("key")} asked with invite code {Get("invite_code")}");
                     return product == null ? Reply(0, "没有找到该商品") : Reply(1, "success", (JsonObject)Expand(product, baseUrl));
                 }
                 case "/os/product/arlbs":

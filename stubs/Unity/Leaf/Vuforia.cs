@@ -65,10 +65,19 @@ namespace Vuforia
         public bool TorchOn { get; private set; }
         public FocusMode Focus { get; private set; }
 
-        public bool Start() { Started = true; return true; }
-        public bool Stop() { Started = false; TorchOn = false; return true; }
-        public bool SetFlashTorchMode(bool on) { if (on && !Started) return false; TorchOn = on; return true; }
+        public bool Start() { Set(true, TorchOn); return true; }
+        public bool Stop() { Set(false, false); return true; }
+        public bool SetFlashTorchMode(bool on) { if (on && !Started) return false; Set(Started, on); return true; }
         public bool SetFocusMode(FocusMode mode) { Focus = mode; return true; }
+
+        // What the phone shows of it (the picture, the torch's light) is written when it changes.
+        void Set(bool started, bool torch)
+        {
+            if (started != Started || torch != TorchOn)
+                Engine.Write("camera: " + (started ? "on" : "off") + ", torch " + (torch ? "on" : "off"));
+            Started = started;
+            TorchOn = torch;
+        }
 
         internal void Reset() { Started = true; TorchOn = false; Focus = FocusMode.FOCUS_MODE_NORMAL; }
     }
