@@ -78,5 +78,13 @@ public abstract class AppTest : IDisposable
         Assert.True(Driver.WaitUntil(() => done, 5));
     }
 
+    /// <summary>Types the phone and password into the open GRYO log-in screen and taps its log-in button.</summary>
+    protected static void TypeLogIn(string phone, string pwd)
+    {
+        Driver.Type("LogInPanel/PhoneInputImage/PhoneInputField", phone);
+        Driver.Type("LogInPanel/PasswordInputImage/PasswordInputField", pwd);
+        Driver.Click("LogInPanel/LogInBtn");
+    }
+
     protected static T Get<T>(string path) where T : Component { return Driver.Find(path).GetComponent<T>(); }
 }

@@ -36,9 +36,7 @@ public class ExtrasTests : AppTest
         Assert.True(Driver.Find("LogInPanel").activeInHierarchy);
         Assert.Equal("请您先登陆", Hint());
 
-        Driver.Type("LogInPanel/PhoneInputImage/PhoneInputField", phone);
-        Driver.Type("LogInPanel/PasswordInputImage/PasswordInputField", "secret1");
-        Driver.Click("LogInPanel/LogInBtn");
+        TypeLogIn(phone, "secret1");
         Driver.Wait(2);
         Driver.Click("LogInRedBagBTN");
         Assert.Equal("http://h5.example/hb/balance?userid=" + YXConfigurationManager.Uid, Pushed("UIRedPacket")["url"]);

@@ -11,9 +11,7 @@ public class LogInTests : AppTest
         Driver.LoadScene("GRYO");
         Driver.Click("MenuBTN");
         Driver.Click("LogInStateText");
-        Driver.Type("LogInPanel/PhoneInputImage/PhoneInputField", phone);
-        Driver.Type("LogInPanel/PasswordInputImage/PasswordInputField", pwd);
-        Driver.Click("LogInPanel/LogInBtn");
+        TypeLogIn(phone, pwd);
     }
 
     [Fact]

@@ -12,9 +12,7 @@ public class MenuTests : AppTest
     {
         Driver.Click("MenuBTN");
         Driver.Click("LogInStateText");
-        Driver.Type("LogInPanel/PhoneInputImage/PhoneInputField", phone);
-        Driver.Type("LogInPanel/PasswordInputImage/PasswordInputField", pwd);
-        Driver.Click("LogInPanel/LogInBtn");
+        TypeLogIn(phone, pwd);
         Driver.Wait(2);
     }
 
