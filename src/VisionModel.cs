@@ -7,7 +7,6 @@ using System;
 public class VisionModel
 {
 	public int result;
-	public string message;
 	public Body body;
 
 	[Serializable]

@@ -7,7 +7,6 @@ using System;
 public class YXUgcVideoModel
 {
 	public int result;
-	public string message;
 	public Body body;
 
 	[Serializable]

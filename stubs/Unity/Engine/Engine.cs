@@ -23,7 +23,6 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<(MonoBehaviour owner, string method, double at)> invokes = new List<(MonoBehaviour, string, double)>();
         internal static int building, assetBuilding, guiCalls;
-        internal static string sceneName = "";
         static List<MonoBehaviour> pending = new List<MonoBehaviour>();
         static readonly List<Object> doomed = new List<Object>();
         static readonly Queue<Action> posted = new Queue<Action>();
@@ -58,7 +57,6 @@ namespace UnityEngine
                 return;
             }
             foreach (GameObject r in Roots.ToList()) if (!r.ddol) Object.DestroyNow(r);
-            sceneName = name;
             Build(build);
         }
 
@@ -109,7 +107,6 @@ namespace UnityEngine
             invokes.Clear();
             loaded.Clear();
             nextScene = null;
-            sceneName = "";
             GuiClick = -1;
             FrameCount = 0;
             time = 0;
@@ -193,7 +190,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return Engine.FrameStep; } }
-        public static float time { get { return (float)Engine.time; } }
     }
 
     public static class Debug
@@ -208,7 +204,7 @@ namespace UnityEngine
         }
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -257,13 +253,6 @@ namespace UnityEngine
 
         /// <summary>For tests and the driver: whether the phone has a network.</summary>
         public static void SetInternetReachable(bool value) { reachable = value; }
-
-        /// <summary>Every live behaviour gets OnApplicationQuit, then everything is torn down (Engine.Reset).</summary>
-        public static void Quit()
-        {
-            foreach (MonoBehaviour b in Engine.behaviours.ToList()) if (b.gameObject.activeInHierarchy) b.Send("OnApplicationQuit");
-            Engine.Reset();
-        }
     }
 
     public static class SystemInfo
@@ -288,8 +277,6 @@ namespace UnityEngine
     public static class Resources
     {
         /// <summary>What Engine.RegisterResource registered under path (built once), or null.</summary>
-        public static Object Load(string path) { return Engine.Load(path); }
-
         public static T Load<T>(string path) where T : Object
         {
             Object o = Engine.Load(path);
@@ -302,16 +289,9 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static class SceneManager
     {
         /// <summary>Loads the scene at the end of the current frame.</summary>
         public static void LoadScene(string sceneName) { Engine.LoadSceneLater(sceneName); }
-
-        public static Scene GetActiveScene() { return new Scene { name = Engine.sceneName }; }
     }
 }

@@ -12,7 +12,7 @@ namespace UnityEngine
 {
     public static class JsonUtility
     {
-        /// <summary>Fills the serialised fields (public or [SerializeField]) that the JSON names: numbers, strings, bools,
+        /// <summary>Fills the public serialised fields that the JSON names: numbers, strings, bools,
         /// enums, [Serializable] classes, arrays and lists; other keys are ignored, missing ones keep their defaults.</summary>
         public static T FromJson<T>(string json)
         {
@@ -26,7 +26,7 @@ namespace UnityEngine
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
                 JsonElement v;
-                if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField))) || !e.TryGetProperty(f.Name, out v)) continue;
+                if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || !f.IsPublic || !e.TryGetProperty(f.Name, out v)) continue;
                 if (Serialisable(f.FieldType)) f.SetValue(into, Value(f.FieldType, v, f.GetValue(into)));
             }
             return into;
@@ -71,7 +71,7 @@ namespace UnityEngine
         static JsonObject prefs;
         static string loadedFrom;
 
-        // the file of the current persistentDataPath: {"key": {"string"|"int"|"float": value}}
+        // the file of the current persistentDataPath: {"key": {"string": value}}
         static JsonObject All
         {
             get
@@ -99,11 +99,7 @@ namespace UnityEngine
         }
 
         public static string GetString(string key, string defaultValue = "") { return Get("string", key, defaultValue); }
-        public static int GetInt(string key, int defaultValue = 0) { return Get("int", key, defaultValue); }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Get("float", key, defaultValue); }
         public static void SetString(string key, string value) { Set("string", key, value); }
-        public static void SetInt(string key, int value) { Set("int", key, value); }
-        public static void SetFloat(string key, float value) { Set("float", key, value); }
         public static bool HasKey(string key) { return All.ContainsKey(key); }
 
         public static void Save()

@@ -139,30 +139,19 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        public float length { get; internal set; }
+        public float length { get; }
     }
 
-    // length is settable here, as the only way to give a stand-in clip one.
     public sealed class AnimationClip : Object
     {
-        public float length { get; set; }
+        public float length { get; }
     }
 
+    // The blank models here come without clips: an Animation has none to give or play.
     public class Animation : Behaviour
     {
-        readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
-        public AnimationClip clip;
-
-        public void AddClip(AnimationClip clip, string newName)
-        {
-            clips[newName] = clip;
-            if (this.clip == null) this.clip = clip;
-        }
-
-        public AnimationClip GetClip(string name) { AnimationClip c; return clips.TryGetValue(name, out c) ? c : null; }
-
-        /// <summary>Plays the default clip; false when there is none.</summary>
-        public bool Play() { return clip != null; }
+        public AnimationClip GetClip(string name) { return null; }
+        public bool Play() { return false; }
     }
 
     // Whatever its bytes, a bundle holds one blank placeholder model, the asset "model".
@@ -283,8 +272,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public static class Physics
@@ -301,7 +288,7 @@ namespace UnityEngine
                         float d;
                         if (box == null || !box.enabled || !box.Hit(ray, out d) || d > maxDistance) continue;
                         maxDistance = d;
-                        hitInfo = new RaycastHit { collider = box, point = ray.GetPoint(d) };
+                        hitInfo = new RaycastHit { collider = box };
                     }
             return hitInfo.collider != null;
         }

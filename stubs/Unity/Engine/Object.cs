@@ -50,10 +50,8 @@ namespace UnityEngine
             return null;
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null); }
-
         /// <summary>A copy of the object (of its whole GameObject tree for a GameObject or component), references inside the tree pointing at the copies.</summary>
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        public static T Instantiate<T>(T original) where T : Object
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -70,12 +68,8 @@ namespace UnityEngine
                 foreach (KeyValuePair<object, object> p in map.ToList())
                     if (p.Key is Component) CopyFields(p.Key, p.Value, map);
                 copy.name = src.name + "(Clone)";
-                if (parent != null) copy.transform.SetParent(parent, false);
-                else
-                {
-                    copy.transform.position = src.transform.position;
-                    copy.transform.rotation = src.transform.rotation;
-                }
+                copy.transform.position = src.transform.position;
+                copy.transform.rotation = src.transform.rotation;
             });
             return (T)map[original];
         }
@@ -189,9 +183,6 @@ namespace UnityEngine
             go.destroyed = true;
         }
     }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }

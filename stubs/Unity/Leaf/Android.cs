@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using UnityEngine;
 
 namespace UnityEngine
 {
@@ -17,7 +16,7 @@ namespace UnityEngine
         }
     }
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         public void Call(string methodName, params object[] args) { Write(methodName, args); }
 
@@ -35,8 +34,6 @@ namespace UnityEngine
             if (args != null && args.Length > 0) line += " " + string.Join(" ", args);
             Engine.Write(line);
         }
-
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

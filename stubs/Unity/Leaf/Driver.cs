@@ -160,7 +160,7 @@ namespace UnityEngine
             Touch[] touches = new Touch[at.Length];
             for (int i = 0; i < at.Length; i++)
             {
-                touches[i] = new Touch { fingerId = i, position = at[i], phase = phase };
+                touches[i] = new Touch { position = at[i], phase = phase };
                 if (prev != null && i < prev.Length) touches[i].deltaPosition = at[i] - prev[i];
             }
             prev = at;
@@ -331,11 +331,7 @@ namespace UnityEngine
 
         public static string Prefs(string key)
         {
-            if (!PlayerPrefs.HasKey(key)) return key + ": (none)";
-            string s = PlayerPrefs.GetString(key, "\u0001");
-            if (s != "\u0001") return key + ": " + s;
-            int i = PlayerPrefs.GetInt(key, int.MinValue);
-            return key + ": " + (i != int.MinValue ? i.ToString() : F(PlayerPrefs.GetFloat(key, 0f)));
+            return key + ": " + (PlayerPrefs.HasKey(key) ? PlayerPrefs.GetString(key) : "(none)");
         }
     }
 }

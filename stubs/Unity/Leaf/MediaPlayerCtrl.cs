@@ -3,7 +3,7 @@ using UnityEngine;
 
 public abstract class MediaPlayerCtrlBase<T> : MonoBehaviour where T : MediaPlayerCtrlBase<T>
 {
-    public enum MEDIAPLAYER_STATE { NOT_READY, READY, END, PLAYING, PAUSED, STOPPED, ERROR }
+    public enum MEDIAPLAYER_STATE { NOT_READY, READY, PLAYING, PAUSED, STOPPED, ERROR }
     public delegate void VideoReady();
 
     public static T _instance;
@@ -42,12 +42,6 @@ public abstract class MediaPlayerCtrlBase<T> : MonoBehaviour where T : MediaPlay
     }
 
     public void UnLoad() { loadId++; m_strFileName = null; m_CurrentState = MEDIAPLAYER_STATE.NOT_READY; }
-
-    public void Play()
-    {
-        if (m_strFileName != null && m_CurrentState != MEDIAPLAYER_STATE.NOT_READY && m_CurrentState != MEDIAPLAYER_STATE.ERROR)
-            m_CurrentState = MEDIAPLAYER_STATE.PLAYING;
-    }
 
     public void Pause() { if (m_CurrentState == MEDIAPLAYER_STATE.PLAYING) m_CurrentState = MEDIAPLAYER_STATE.PAUSED; }
 

@@ -77,7 +77,7 @@ namespace UnityEngine.UI
 
     public class GridLayoutGroup : MonoBehaviour
     {
-        public enum Axis { Horizontal, Vertical }
+        public enum Axis { Horizontal }
         public RectOffset padding = new RectOffset();
         public Vector2 cellSize = new Vector2(100, 100);
         public Vector2 spacing = Vector2.zero;
@@ -92,16 +92,11 @@ namespace UnityEngine
 
 namespace UnityEngine.EventSystems
 {
-    // Receives every pointer/selection event of its object; subclasses override the ones they need.
-    public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler,
-        IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IUpdateSelectedHandler
+    // Receives every pointer event of its object; subclasses override the ones they need.
+    public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler
     {
         public virtual void OnPointerClick(PointerEventData eventData) { }
         public virtual void OnPointerDown(PointerEventData eventData) { }
         public virtual void OnPointerUp(PointerEventData eventData) { }
-        public virtual void OnPointerEnter(PointerEventData eventData) { }
-        public virtual void OnPointerExit(PointerEventData eventData) { }
-        public virtual void OnSelect(BaseEventData eventData) { }
-        public virtual void OnUpdateSelected(BaseEventData eventData) { }
     }
 }

@@ -9,8 +9,6 @@ namespace UnityHTTP
 {
     public class Response
     {
-        public int status;
-        public string message;
         public byte[] bytes;
         public string Text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
     }
@@ -21,8 +19,6 @@ namespace UnityHTTP
         public Uri uri;
         public Stream byteStream;
         public Response response;
-        public Exception exception;
-        public bool isDone;
         readonly Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         string formType;
 
@@ -50,14 +46,12 @@ namespace UnityHTTP
             if (formType != null && formType.StartsWith("multipart/")) headers["Content-Type"] = formType;
             Web.Send(method, uri.AbsoluteUri, body, headers, null, (r, e) =>
             {
-                isDone = true;
                 if (e != null)
                 {
-                    exception = e;
                     Engine.Write("UnityHTTP: " + method + " " + uri + " failed: " + e.GetBaseException().Message);
                     return;
                 }
-                response = new Response { status = r.status, message = r.reason, bytes = r.body };
+                response = new Response { bytes = r.body };
                 if (callback != null) callback(this);
             });
         }

@@ -28,12 +28,11 @@ namespace Vuforia
         public bool CloudRecoEnabled = true;
         internal readonly List<ICloudRecoEventHandler> handlers = new List<ICloudRecoEventHandler>();
         public void RegisterEventHandler(ICloudRecoEventHandler eventHandler) { if (!handlers.Contains(eventHandler)) handlers.Add(eventHandler); }
-        public bool UnregisterEventHandler(ICloudRecoEventHandler eventHandler) { return handlers.Remove(eventHandler); }
     }
 
     public class TrackableBehaviour : MonoBehaviour
     {
-        public enum Status { NOT_FOUND, DETECTED, TRACKED, EXTENDED_TRACKED }
+        public enum Status { NOT_FOUND, TRACKED }
         readonly List<ITrackableEventHandler> handlers = new List<ITrackableEventHandler>();
         public string TrackableName { get; internal set; }
         public Status CurrentStatus { get; private set; }
@@ -42,8 +41,6 @@ namespace Vuforia
         {
             if (!handlers.Contains(trackableEventHandler)) handlers.Add(trackableEventHandler);
         }
-
-        public bool UnregisterTrackableEventHandler(ITrackableEventHandler trackableEventHandler) { return handlers.Remove(trackableEventHandler); }
 
         internal void Report(Status status)
         {
@@ -57,7 +54,7 @@ namespace Vuforia
 
     public class CameraDevice
     {
-        public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_TRIGGERAUTO, FOCUS_MODE_CONTINUOUSAUTO, FOCUS_MODE_INFINITY, FOCUS_MODE_MACRO }
+        public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_CONTINUOUSAUTO }
 
         public static CameraDevice Instance { get; } = new CameraDevice();
         // The AR camera runs from the app's start until stopped; its torch only lights while it runs.

@@ -7,16 +7,13 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         float got;
-        bool disposed;
-        public string url { get; private set; }
         public bool isDone { get; private set; }
         public string error { get; private set; }
         public byte[] bytes { get; private set; }
         public float progress { get { return isDone ? 1f : got; } }
-        public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
         public override bool keepWaiting { get { return !isDone; } }
 
         // A fresh texture made from the downloaded image each time it is read (8x8 when the data is no image).
@@ -30,15 +27,10 @@ namespace UnityEngine
             }
         }
 
-        public WWW(string url) : this(url, null, null) { }
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        public WWW(string url)
         {
-            this.url = url;
-            Web.Send(postData == null ? "GET" : "POST", url, postData, headers, p => got = p, (r, e) =>
+            Web.Send("GET", url, null, null, p => got = p, (r, e) =>
             {
-                if (disposed) return;
                 if (e != null) error = e.GetBaseException().Message;
                 else
                 {
@@ -48,8 +40,6 @@ namespace UnityEngine
                 isDone = true;
             });
         }
-
-        public void Dispose() { disposed = true; }
     }
 
     public class WWWForm
@@ -59,7 +49,6 @@ namespace UnityEngine
         readonly string boundary = "StandInBoundary" + Guid.NewGuid().ToString("N");
 
         public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 
         public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
         {
