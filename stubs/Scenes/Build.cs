@@ -32,6 +32,15 @@ public static class Build
         return b;
     }
 
+    // an input field with its Text (and a Placeholder, where a script reads it)
+    public static InputField Field(string name, Transform parent, bool placeholder = false)
+    {
+        InputField f = Add<InputField>(name, parent);
+        f.textComponent = Add<Text>("Text", f.transform);
+        if (placeholder) f.placeholder = Add<Text>("Placeholder", f.transform);
+        return f;
+    }
+
     static GameObject Make(string name, Transform parent, bool active, bool ui)
     {
         GameObject go = ui ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);

@@ -2,6 +2,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Vuforia;
+using static Build;
 
 public static class CalmezoScene
 {
@@ -407,26 +408,6 @@ public static class CalmezoScene
         Make("EveryplayManager").AddComponent<EveryplayManager>();
     }
 
-    static GameObject Make(string name, Transform parent = null, bool active = true)
-    {
-        return global::Build.Make(name, parent, active);
-    }
-
-    static GameObject UI(string name, Transform parent = null, bool active = true)
-    {
-        return global::Build.UI(name, parent, active);
-    }
-
-    static T Add<T>(string name, Transform parent, bool active = true) where T : Component
-    {
-        return global::Build.Add<T>(name, parent, active);
-    }
-
-    static Button Btn(string name, Transform parent)
-    {
-        return global::Build.Btn(name, parent);
-    }
-
     static Image Img(string name, Transform parent)
     {
         Image i = Add<Image>(name, parent);
@@ -439,15 +420,6 @@ public static class CalmezoScene
     {
         go.transform.localScale = Vector3.zero;
         return go;
-    }
-
-    // an input field with its Text (and Placeholder, when a script reads it)
-    static InputField Field(string name, Transform parent, bool placeholder)
-    {
-        InputField f = Add<InputField>(name, parent);
-        f.textComponent = Add<Text>("Text", f.transform);
-        if (placeholder) f.placeholder = Add<Text>("Placeholder", f.transform);
-        return f;
     }
 
     // a piece of the leave-card frame, drawn by a renderer

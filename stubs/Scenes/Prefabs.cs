@@ -137,8 +137,8 @@ public static class Prefabs
         // the head images signed out and in; the account screen's back takes the second
         script.logInHeadImage = new[] { Blank.Sprite("head0"), Blank.Sprite("head1") };
         Build.Btn("CloseFatherBtn", Build.Make("LogInCloseShow", t).transform);
-        Field("PhoneInputField", Build.Make("PhoneInputImage", t).transform);
-        Field("PasswordInputField", Build.Make("PasswordInputImage", t).transform);
+        Build.Field("PhoneInputField", Build.Make("PhoneInputImage", t).transform);
+        Build.Field("PasswordInputField", Build.Make("PasswordInputImage", t).transform);
         Build.Btn("LogInBtn", t);
         Build.Btn("PhoneRegisterBtn", Build.Make("PhoneText", t).transform);
         Build.Btn("ForgetWordBtn", Build.Make("ForgetWordText", t).transform);
@@ -148,10 +148,10 @@ public static class Prefabs
         reg.localScale = Vector3.zero;
         reg.gameObject.AddComponent<NewRegisterPanel>().hintImages = Hints();
         Build.Btn("CloseFatherBtn", Build.Make("RegisterCloseShow", reg).transform);
-        Field("RegisterPhoneInputField", reg);
-        Field("RegisterVerificationInputField", reg);
-        Field("RegisterPasswordInputField", reg);
-        Field("RegisterNickNameInputField", reg);
+        Build.Field("RegisterPhoneInputField", reg);
+        Build.Field("RegisterVerificationInputField", reg);
+        Build.Field("RegisterPasswordInputField", reg);
+        Build.Field("RegisterNickNameInputField", reg);
         Build.Add<Text>("GetVerificationBtnAndText", reg).gameObject.AddComponent<Button>();
         Build.Btn("RegisterBtn", reg);
         Build.Add<Text>("UserAgreementBtnAndText", reg).gameObject.AddComponent<Button>();
@@ -161,9 +161,9 @@ public static class Prefabs
         forget.localScale = Vector3.zero;
         forget.gameObject.AddComponent<NewForgetPasswordPanel>().hintImages = Hints();
         Hint("ForgetHintImage", "HintText", forget);
-        Field("FPhoneNumInputField", forget);
-        Field("FVerificationInputField", forget);
-        Field("FNewPasswordInputField", forget);
+        Build.Field("FPhoneNumInputField", forget);
+        Build.Field("FVerificationInputField", forget);
+        Build.Field("FNewPasswordInputField", forget);
         Build.Add<Text>("FGetVericiationBtnAndText", forget).gameObject.AddComponent<Button>();
         Build.Btn("SaveButton", forget);
         Build.Btn("CloseFatherBtn", Build.Make("ForgetCloseShow", forget).transform);
@@ -173,11 +173,6 @@ public static class Prefabs
     static Sprite[] Hints()
     {
         return new[] { Blank.Sprite("hint0"), Blank.Sprite("hint1"), Blank.Sprite("hint2") };
-    }
-
-    static void Field(string name, Transform parent)
-    {
-        Build.Add<Text>("Text", Build.Add<InputField>(name, parent).transform);
     }
 
     static void Hint(string name, string text, Transform parent)
