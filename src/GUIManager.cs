@@ -41,9 +41,15 @@ public class GUIManager : MonoSingleton<GUIManager>
 		}
 	}
 
+	/// <summary>
+	/// The scan screen of this version is CALMEZO's own: scanning turns cloud recognition back on.
+	/// </summary>
 	public void SetMainUIState(MainUIControl.MainUIStateMachine state)
 	{
-		UpDateUI(GUIDefine.GUIEnum.eMain, state);
+		if (state == MainUIControl.MainUIStateMachine.Scanning)
+		{
+			CSingleton<YXFunction>.Instance().OpenCloudReco();
+		}
 	}
 
 	/// <summary>

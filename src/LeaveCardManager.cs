@@ -110,6 +110,7 @@ public class LeaveCardManager : MonoBehaviour {
 		Debug.Log("iiiii    closeweb   now555");
 		ContentManager._instance.canShowLoading = false;
 		ContentManager._instance.videoPlaying = false;
+		ContentManager._instance.hadRedBall = false;
 		RedBallButton._instance.hideButton(false);
 		LogIn._instance.HideLogIn();
 		// Load(null) is called before Stop to drop the current URL and free the player.

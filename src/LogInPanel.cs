@@ -58,8 +58,9 @@ public class LogInPanel : MonoBehaviour
 
     public void OnClickCloseFatherBtn()
     {
-        // Deactivates the parent object, unlike the other panels, which hide by scale.
-        transform.parent.gameObject.SetActive(false);
+        // Hides by scale, as the other panels do, and shows the main UI canvas that LogInBg hid.
+        transform.localScale = Vector3.zero;
+        mainUICanvas.SetActive(true);
         ResetInputField(phoneInputFieldText.transform.parent.gameObject.GetComponent<InputField>());
         ResetInputField(passwordInputFieldText.transform.parent.gameObject.GetComponent<InputField>());
     }

@@ -317,6 +317,7 @@ public class ServerPostManager : MonoBehaviour
     //服务器请求部分
     public void SendServerRequest()
     {
+        CFramework.CSingleton<YXNet>.Instance().sendSuccessful = false;
         CFramework.CSingleton<YXNet>.Instance().GetArLbsData((list) =>
         {
             if (list.Count > 0)

@@ -58,7 +58,7 @@ public class UserInfoChange : MonoBehaviour {
 	public void OnClickShowBackFatherBtn () {
 		canvas.SetActive (false);
 
-		GameObject.Find ("MenuCanvas/MenuPanel/ImageAndTextRoot/HeadImage").GetComponent<Image>().sprite = NewLogInScript._instance.logInHeadImage[1];
+		GameObject.Find ("MenuCanvas/MenuPanel/ImageAndTextRoot/HeadImage").GetComponent<Image>().sprite = FindObjectOfType<MenuBTN>().logInHeadImage[1];
 		GameObject.Find("MenuCanvas/MenuPanel/ImageAndTextRoot/LogInStateText").transform.localScale=Vector3.zero;
 		GameObject.Find ("MenuCanvas/MenuPanel/ImageAndTextRoot/PlayerNickText").transform.localScale=Vector3.one;
 		if (YXConfigurationManager.Nick != null) {

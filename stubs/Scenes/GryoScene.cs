@@ -11,6 +11,8 @@ public static class GryoScene
 
     static void Make()
     {
+        Build.Add<SceneManagerScript>("SceneManager");
+
         GameObject cam = Build.Make("Main Camera");
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();

@@ -41,6 +41,7 @@ public abstract class AppTest : IDisposable
         Driver.Reset();
         Application.SetPersistentDataPath(Directory.CreateTempSubdirectory("app-test").FullName);
         HintPanel.clickHintPanel = false;
+        NewLogInScript._instance = null;
         Engine.Log += Log.Add;
     }
 

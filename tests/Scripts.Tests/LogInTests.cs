@@ -139,6 +139,12 @@ public class LogInTests : AppTest
         Driver.Click("LogInBg/LogInPanel/LogInBtn");
         Assert.Equal("登陆成功", Text("LogInBg/LogInPanel/HintText"));
         Assert.Equal(YXConfigurationManager.Uid, Pushed("PublicParam")["uid"]);
+
+        Driver.Click("LogInBg/LogInPanel/CloseFatherBtn");
+        Assert.Equal(Vector3.zero, Driver.Find("LogInBg/LogInPanel").transform.localScale);
+        Assert.True(Driver.Find("/Canvas").activeSelf);
+        Driver.Click("LogInStateText");
+        Assert.Equal(Vector3.one, Driver.Find("LogInBg/LogInPanel").transform.localScale);
     }
 
     static string Text(string path) { return Get<UnityEngine.UI.Text>(path).text; }

@@ -133,9 +133,15 @@ public class MenuTests : AppTest
     public void CalmezoAccountChangesNickPhoneAndPassword()
     {
         string phone = NewPhone(), newPhone = NewPhone();
-        LogInOnGryo(phone);
-        GoToCalmezo();
+        Register(phone, "secret1", "Tom");
+        // logged in on CALMEZO's own panel: GRYO's log-in screen never opened in this run
+        Driver.LoadScene("CALMEZO");
         Driver.Click("MenuBTN");
+        Driver.Click("LogInStateText");
+        Driver.Type("LogInBg/LogInPanel/PhoneInputField", phone);
+        Driver.Type("LogInBg/LogInPanel/PasswordInputField", "secret1");
+        Driver.Click("LogInBg/LogInPanel/LogInBtn");
+        Driver.Click("LogInBg/LogInPanel/CloseFatherBtn");
         Driver.Click("UserBtn");
         Assert.Equal("Tom", Label("ShowNickText"));
         Assert.Equal(phone.Substring(0, 3) + "****" + phone.Substring(7), Label("ShowPhoneText"));
@@ -174,6 +180,7 @@ public class MenuTests : AppTest
 
         Driver.Click("UserInfoChange/ShowBackFatherBtn");
         Assert.False(Active("UserInfoCanvas"));
+        Assert.Equal("head1", Get<Image>("HeadImage").sprite.name);
         Assert.Equal("Jerry", Label("PlayerNickText"));
         Assert.Equal(1, Scale("PlayerNickText"));
         Assert.Equal(0, Scale("LogInStateText"));

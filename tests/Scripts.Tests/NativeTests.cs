@@ -65,8 +65,7 @@ public class NativeTests : AppTest
         // the code is kept after the panel closes
         Assert.Equal("YX2017CD", PlayerPrefs.GetString("SecretKey"));
 
-        // the code field left recognition closed; the native app resumes the scan
-        Driver.Send("YXUnityAPI", "NStartUnity", "1");
+        // closing the panel returns to scanning
         Driver.Scan("card", "k1001");
         Assert.Contains("Product k1001 asked with invite code YX2017CD", Backend.Console.ToString());
     }
@@ -103,6 +102,9 @@ public class NativeTests : AppTest
 
         Driver.Send("YXUnityAPI", "NStartUnity", "2");
         Assert.NotNull(Driver.Find("UnityNativeManager"));
+        Driver.Send("YXUnityAPI", "NStartUnity", "1");
+        Driver.Step();
+        Assert.NotNull(Driver.Find("HintPanel"));
     }
 
     [Fact]

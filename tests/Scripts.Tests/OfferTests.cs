@@ -12,8 +12,7 @@ public class OfferTests : AppTest
 {
     public OfferTests()
     {
-        // the app's singletons outlive a scene: a fresh start has sent nothing and opened no web page
-        CSingleton<YXNet>.Instance().sendSuccessful = false;
+        // the app's singletons outlive a scene: a fresh start has opened no web page
         CSingleton<CALMEZONativelyInteractManager>.Instance().isShowH5 = false;
     }
 
@@ -43,13 +42,12 @@ public class OfferTests : AppTest
     }
 
     [Fact]
-    public void StoreHintAfterAFailedScanShowsImageDistanceAndCompass()
+    public void StoreHintShowsImageDistanceAndCompassOfEachOffer()
     {
         Input.SetLocation(116.4290f, 39.8875f);
         Driver.LoadScene("CALMEZO");
         Texture blank = Get<RawImage>("PositionHint/Bg").texture;
-        Driver.Click("HintPanel");
-        Driver.Wait(7);
+        Driver.Wait(3.5f);
 
         Assert.True(Driver.Find("PositionHint").activeInHierarchy);
         Assert.NotSame(blank, Get<RawImage>("PositionHint/Bg").texture);
@@ -62,6 +60,14 @@ public class OfferTests : AppTest
         Assert.False(Driver.Find("ServerPost").activeSelf);
         Assert.False(Driver.Find("PositionHint").activeSelf);
         Assert.Equal(0, Turn("CompassFather"));
+
+        // a second offer, after a failed scan elsewhere, shows its own reply
+        Input.SetLocation(116.4330f, 39.8900f);
+        Driver.Click("HintPanel");
+        Driver.Click("GuidePage");
+        Driver.Wait(7);
+        Assert.Equal("339.1 米", Get<Text>("PositionHint/DistanceText").text);
+        Driver.Click("ClickGoOn");
         Assert.True(Recognising());
     }
 

@@ -138,5 +138,12 @@ public class ScanTests : AppTest
         Assert.Equal(ShowVideoWay.LeaveCard, LeaveCardManager._instance.showVideoWay);
         Assert.Equal(1, Scale("LeaveCardRoot"));
         Assert.Equal(LogInVideoState.Other, LogIn._instance.logInVideoState);
+
+        // closed before its video loaded: no red ball on the scanning screen
+        Driver.Click("CloseFather");
+        Driver.Scan("card", "k1002");
+        Driver.Click("CloseFather");
+        Driver.Wait(4);
+        Assert.Equal(0, Scale("RedBallButton"));
     }
 }
