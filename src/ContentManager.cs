@@ -44,6 +44,8 @@ public class ContentManager : MonoBehaviour, ICloudRecoEventHandler, ITrackableE
 	public void OnNewSearchResult(TargetFinder.TargetSearchResult targetSearchResult)
 	{
 		Debug.Log("YX_LOG_OnNewSearchResult : " + targetSearchResult.TargetName);
+		// Cloud recognition only finds the card: the scene's image target tracks it from here on.
+		TrackerManager.Instance.GetTracker<ObjectTracker>().TargetFinder.EnableTracking(targetSearchResult, GameObject.Find("CloudRecoTarget"));
 		CSingleton<YXNet>.Instance().GetInfoData(targetSearchResult.MetaData, PlayerPrefs.GetString("SecretKey"), (CALMEZOProductModel model) =>
 		{
 			if (model.result == 1)

@@ -250,42 +250,30 @@ namespace UnityEngine
 
         public static void Native(string key, string value) { AndroidHost.Answers[key] = value; }
 
-        // The cloud recognition finds a target: enabled CloudRecoBehaviours report it, then enabled image targets track it.
+        static TargetFinder Finder() { return TrackerManager.Instance.GetTracker<ObjectTracker>().TargetFinder; }
+
+        // The camera sees a card and the cloud recognition finds it: enabled CloudRecoBehaviours report it to their handlers.
         public static bool Scan(string target, string metadata)
         {
             List<CloudRecoBehaviour> recos = All().SelectMany(g => g.GetComponents<CloudRecoBehaviour>())
                 .Where(r => r.isActiveAndEnabled && r.CloudRecoEnabled).ToList();
             if (recos.Count == 0) { Engine.Write("driver: cloud recognition is off"); Step(); return false; }
+            Finder().CardInView = target;
             TargetFinder.TargetSearchResult result = new TargetFinder.TargetSearchResult { TargetName = target, MetaData = metadata };
             foreach (CloudRecoBehaviour r in recos)
                 foreach (ICloudRecoEventHandler h in r.handlers.ToArray()) h.OnNewSearchResult(result);
-            foreach (ImageTargetBehaviour t in Targets())
-            {
-                t.TrackableName = target;
-                t.Report(TrackableBehaviour.Status.TRACKED);
-            }
             Step();
             return true;
         }
 
-        static List<ImageTargetBehaviour> Targets()
-        {
-            return All().SelectMany(g => g.GetComponents<ImageTargetBehaviour>()).Where(t => t.isActiveAndEnabled).ToList();
-        }
+        // The card leaves the camera's view.
+        public static void Lose() { Finder().See(null); Step(); }
 
-        // The tracked target leaves the camera's view.
-        public static void Lose()
-        {
-            foreach (ImageTargetBehaviour t in Targets())
-                if (t.CurrentStatus != TrackableBehaviour.Status.NOT_FOUND) t.Report(TrackableBehaviour.Status.NOT_FOUND);
-            Step();
-        }
-
-        // A target seen before comes back into view.
+        // The tracked card comes back into view.
         public static void FindTarget()
         {
-            foreach (ImageTargetBehaviour t in Targets())
-                if (t.TrackableName != null && t.CurrentStatus == TrackableBehaviour.Status.NOT_FOUND) t.Report(TrackableBehaviour.Status.TRACKED);
+            ImageTargetBehaviour t = Finder().Tracked;
+            Finder().See(t == null ? null : t.TrackableName);
             Step();
         }
 

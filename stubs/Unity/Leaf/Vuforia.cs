@@ -14,12 +14,46 @@ namespace Vuforia
         void OnTrackableStateChanged(TrackableBehaviour.Status previousStatus, TrackableBehaviour.Status newStatus);
     }
 
+    public class TrackerManager
+    {
+        public static TrackerManager Instance { get; } = new TrackerManager();
+        readonly ObjectTracker objectTracker = new ObjectTracker();
+        public T GetTracker<T>() where T : class { return objectTracker as T; }
+    }
+
+    public class ObjectTracker
+    {
+        public TargetFinder TargetFinder { get; } = new TargetFinder();
+    }
+
     public class TargetFinder
     {
         public class TargetSearchResult
         {
             public string TargetName;
             public string MetaData;
+        }
+
+        // The card the camera sees (null: none), and the image target a handler enabled tracking on.
+        internal string CardInView;
+        internal ImageTargetBehaviour Tracked;
+
+        // The result is tracked on gameObject's image target: found at once while the camera sees that card.
+        public ImageTargetBehaviour EnableTracking(TargetSearchResult result, GameObject gameObject)
+        {
+            Tracked = gameObject.GetComponent<ImageTargetBehaviour>();
+            Tracked.TrackableName = result.TargetName;
+            if (CardInView == result.TargetName) Tracked.Report(TrackableBehaviour.Status.TRACKED);
+            return Tracked;
+        }
+
+        // The camera sees card (null: none): the tracked target, while enabled, is found or lost with it.
+        internal void See(string card)
+        {
+            CardInView = card;
+            if (Tracked == null || !Tracked.isActiveAndEnabled) return;
+            TrackableBehaviour.Status status = card == Tracked.TrackableName ? TrackableBehaviour.Status.TRACKED : TrackableBehaviour.Status.NOT_FOUND;
+            if (Tracked.CurrentStatus != status) Tracked.Report(status);
         }
     }
 
