@@ -10,8 +10,13 @@ namespace CFramework
         /// </summary>
         public static string MD5(string str)
         {
-            byte[] hash = System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(str));
-            return Convert.ToHexString(hash).ToLowerInvariant();
+            byte[] hash = System.Security.Cryptography.MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(str));
+            StringBuilder sb = new StringBuilder();
+            foreach (byte b in hash)
+            {
+                sb.Append(b.ToString("x2"));
+            }
+            return sb.ToString();
         }
 
         public static string Base64Encode(string str)

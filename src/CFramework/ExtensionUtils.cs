@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
-using System.Text.Json;
+using LitJson;
 using UnityEngine;
 
 namespace CFramework
@@ -14,46 +14,54 @@ namespace CFramework
         /// </summary>
         public static Dictionary<string, object> JsonToDictionary(this string json)
         {
-            using (JsonDocument doc = JsonDocument.Parse(json))
-            {
-                return ToObject(doc.RootElement) as Dictionary<string, object>;
-            }
+            return ToObject(JsonMapper.ToObject(json)) as Dictionary<string, object>;
         }
 
-        static object ToObject(JsonElement element)
+        static object ToObject(JsonData data)
         {
-            switch (element.ValueKind)
+            if (data == null)
             {
-                case JsonValueKind.Object:
-                    Dictionary<string, object> dic = new Dictionary<string, object>();
-                    foreach (JsonProperty property in element.EnumerateObject())
-                    {
-                        dic[property.Name] = ToObject(property.Value);
-                    }
-                    return dic;
-                case JsonValueKind.Array:
-                    List<object> list = new List<object>();
-                    foreach (JsonElement item in element.EnumerateArray())
-                    {
-                        list.Add(ToObject(item));
-                    }
-                    return list;
-                case JsonValueKind.String:
-                    return element.GetString();
-                case JsonValueKind.Number:
-                    long l;
-                    if (element.TryGetInt64(out l))
-                    {
-                        return l;
-                    }
-                    return element.GetDouble();
-                case JsonValueKind.True:
-                    return true;
-                case JsonValueKind.False:
-                    return false;
-                default:
-                    return null;
+                return null;
             }
+            if (data.IsObject)
+            {
+                Dictionary<string, object> dic = new Dictionary<string, object>();
+                foreach (string key in data.Keys)
+                {
+                    dic[key] = ToObject(data[key]);
+                }
+                return dic;
+            }
+            if (data.IsArray)
+            {
+                List<object> list = new List<object>();
+                for (int i = 0; i < data.Count; i++)
+                {
+                    list.Add(ToObject(data[i]));
+                }
+                return list;
+            }
+            if (data.IsString)
+            {
+                return (string)data;
+            }
+            if (data.IsInt)
+            {
+                return (long)(int)data;
+            }
+            if (data.IsLong)
+            {
+                return (long)data;
+            }
+            if (data.IsDouble)
+            {
+                return (double)data;
+            }
+            if (data.IsBoolean)
+            {
+                return (bool)data;
+            }
+            return null;
         }
 
         /// <summary>

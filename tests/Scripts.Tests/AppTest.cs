@@ -88,4 +88,23 @@ public abstract class AppTest : IDisposable
     }
 
     protected static T Get<T>(string path) where T : Component { return Driver.Find(path).GetComponent<T>(); }
+
+    protected static float Scale(string path) { return Driver.Find(path).transform.localScale.x; }
+
+    protected static string Label(string path) { return Get<UnityEngine.UI.Text>(path).text; }
+
+    /// <summary>Cloud recognition searches and the card's image target is on.</summary>
+    protected static bool Recognising()
+    {
+        Vuforia.CloudRecoBehaviour r = Get<Vuforia.CloudRecoBehaviour>("CloudRecognition");
+        return r.enabled && r.CloudRecoEnabled && Get<Vuforia.ImageTargetBehaviour>("CloudRecoTarget").enabled;
+    }
+
+    /// <summary>Opens CALMEZO, taps the hint and, on a first start, the guide page.</summary>
+    protected static void StartScanning()
+    {
+        Driver.LoadScene("CALMEZO");
+        Driver.Click("HintPanel");
+        if (Scale("GuidePage") == 1) Driver.Click("GuidePage");
+    }
 }

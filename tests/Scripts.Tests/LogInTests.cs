@@ -40,13 +40,13 @@ public class LogInTests : AppTest
         Register(phone, "secret1", "Tom");
 
         LogInOnGryo(phone, "wrong12");
-        Assert.Equal("密码错误", Text("LogInPanel/LogInHintImage/Text"));
+        Assert.Equal("密码错误", Label("LogInPanel/LogInHintImage/Text"));
 
         Driver.Wait(2);
         Driver.Type("LogInPanel/PhoneInputImage/PhoneInputField", "1380000");
         Driver.Type("LogInPanel/PasswordInputImage/PasswordInputField", "secret1");
         Driver.Click("LogInPanel/LogInBtn");
-        Assert.Equal("手机号不能少于11位", Text("LogInPanel/LogInHintImage/Text"));
+        Assert.Equal("手机号不能少于11位", Label("LogInPanel/LogInHintImage/Text"));
         Assert.Single(Log, l => l.Contains("用户登录接口"));
         Assert.NotEqual("True", PlayerPrefs.GetString("LogInSucceed"));
     }
@@ -62,17 +62,17 @@ public class LogInTests : AppTest
         Driver.Type("RegisterPanel/RegisterPhoneInputField", phone);
         Driver.Click("GetVerificationBtnAndText");
         Assert.Contains("(type 01)", Backend.Console.ToString().Split('\n').Last(l => l.Contains(phone)));
-        Assert.Equal("(60s)重新获取", Text("GetVerificationBtnAndText"));
+        Assert.Equal("(60s)重新获取", Label("GetVerificationBtnAndText"));
         Assert.False(Get<UnityEngine.UI.Button>("GetVerificationBtnAndText").interactable);
 
         Driver.Type("RegisterPanel/RegisterVerificationInputField", SmsCode(phone));
         Driver.Type("RegisterPanel/RegisterPasswordInputField", "secret1");
         Driver.Click("RegisterPanel/RegisterBtn");
-        Assert.Equal("昵称不能为空", Text("RegisterPanel/RegisterHintImage/HintText"));
+        Assert.Equal("昵称不能为空", Label("RegisterPanel/RegisterHintImage/HintText"));
         Driver.Wait(2);
         Driver.Type("RegisterPanel/RegisterNickNameInputField", "Tom");
         Driver.Click("RegisterPanel/RegisterBtn");
-        Assert.Equal("注册成功", Text("RegisterPanel/RegisterHintImage/HintText"));
+        Assert.Equal("注册成功", Label("RegisterPanel/RegisterHintImage/HintText"));
 
         Driver.Wait(2);
         Assert.Equal(Vector3.zero, Driver.Find("RegisterPanel").transform.localScale);
@@ -97,19 +97,19 @@ public class LogInTests : AppTest
         Driver.Type("FVerificationInputField", SmsCode(phone));
         Driver.Type("FNewPasswordInputField", "newpass1");
         Driver.Click("SaveButton");
-        Assert.Equal("请求超时", Text("ForgetHintImage/HintText"));
+        Assert.Equal("请求超时", Label("ForgetHintImage/HintText"));
 
         Driver.Wait(2);
         Driver.Click("FGetVericiationBtnAndText");
         Assert.Contains("(type 02)", Backend.Console.ToString().Split('\n').Last(l => l.Contains(phone)));
         Driver.Type("FVerificationInputField", SmsCode(phone));
         Driver.Click("SaveButton");
-        Assert.Equal("密码更改成功", Text("ForgetHintImage/HintText"));
+        Assert.Equal("密码更改成功", Label("ForgetHintImage/HintText"));
 
         Driver.Wait(2);
         Assert.Equal(Vector3.zero, Driver.Find("ForgetPasswordPanel").transform.localScale);
         Driver.Click("LogInPanel/LogInBtn");
-        Assert.Equal("登录成功", Text("LogInPanel/LogInHintImage/Text"));
+        Assert.Equal("登录成功", Label("LogInPanel/LogInHintImage/Text"));
         Assert.Equal(phone, YXConfigurationManager.Phone);
     }
 
@@ -126,18 +126,18 @@ public class LogInTests : AppTest
         Driver.Click("LogInBg/LogInPanel/RegisterFatherBtn");
         Driver.Type("LogInBg/RegisterPanel/PhoneNumInputField", phone);
         Driver.Click("LogInBg/RegisterPanel/GetVerificationCodeBtn");
-        Assert.Equal("验证成功", Text("LogInBg/RegisterPanel/HintText"));
+        Assert.Equal("验证成功", Label("LogInBg/RegisterPanel/HintText"));
         Driver.Type("LogInBg/RegisterPanel/VerificationInputField", SmsCode(phone));
         Driver.Type("LogInBg/RegisterPanel/NickNameInputField", "Amy");
         Driver.Type("LogInBg/RegisterPanel/PasswordInputField", "secret1");
         Driver.Click("LogInBg/RegisterPanel/RegisterBtn");
-        Assert.Equal("注册成功", Text("LogInBg/RegisterPanel/HintText"));
+        Assert.Equal("注册成功", Label("LogInBg/RegisterPanel/HintText"));
         Driver.Click("LogInBg/RegisterPanel/CloseFatherBtn");
 
         Driver.Type("LogInBg/LogInPanel/PhoneInputField", phone);
         Driver.Type("LogInBg/LogInPanel/PasswordInputField", "secret1");
         Driver.Click("LogInBg/LogInPanel/LogInBtn");
-        Assert.Equal("登陆成功", Text("LogInBg/LogInPanel/HintText"));
+        Assert.Equal("登陆成功", Label("LogInBg/LogInPanel/HintText"));
         Assert.Equal(YXConfigurationManager.Uid, Pushed("PublicParam")["uid"]);
 
         Driver.Click("LogInBg/LogInPanel/CloseFatherBtn");
@@ -146,6 +146,4 @@ public class LogInTests : AppTest
         Driver.Click("LogInStateText");
         Assert.Equal(Vector3.one, Driver.Find("LogInBg/LogInPanel").transform.localScale);
     }
-
-    static string Text(string path) { return Get<UnityEngine.UI.Text>(path).text; }
 }

@@ -32,10 +32,6 @@ public class MenuTests : AppTest
 
     static bool Active(string path) { return Driver.Find(path).activeInHierarchy; }
 
-    static float Scale(string path) { return Driver.Find(path).transform.localScale.x; }
-
-    static string Label(string path) { return Get<Text>(path).text; }
-
     [Fact]
     public void GryoMenuShowsTheLogInStateAndClosesBackToTheModel()
     {
@@ -104,7 +100,7 @@ public class MenuTests : AppTest
         LogInOnGryo(NewPhone());
         GoToCalmezo();
         Driver.Click("MenuBTN");
-        Assert.False(Get<Vuforia.CloudRecoBehaviour>("CloudRecognition").enabled);
+        Assert.False(Recognising());
         Assert.True(Get<Canvas>("MenuCanvas/MenuPanel").enabled);
         Assert.Equal("head1", Get<Image>("HeadImage").sprite.name);
         Assert.Equal(0, Scale("LogInStateText"));

@@ -7,12 +7,6 @@ namespace Scripts.Tests;
 
 public class NativeTests : AppTest
 {
-    static bool Recognising()
-    {
-        CloudRecoBehaviour r = Get<CloudRecoBehaviour>("CloudRecognition");
-        return r.enabled && r.CloudRecoEnabled && Get<ImageTargetBehaviour>("CloudRecoTarget").enabled;
-    }
-
     static void Calmezo()
     {
         Driver.LoadScene("CALMEZO");

@@ -2,7 +2,6 @@ using System.Collections;
 using CFramework;
 using UnityEngine;
 using UnityEngine.UI;
-using Vuforia;
 using Xunit;
 
 namespace Scripts.Tests;
@@ -17,8 +16,6 @@ public class OfferTests : AppTest
     }
 
     static float Turn(string path) { return Driver.Find(path).transform.localEulerAngles.z; }
-
-    static bool Recognising() { return Get<CloudRecoBehaviour>("CloudRecognition").enabled; }
 
     [Fact]
     public void TextOfferAfterTheHintSitsUntouchedOpensTheWebPage()

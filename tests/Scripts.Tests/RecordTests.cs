@@ -6,17 +6,7 @@ namespace Scripts.Tests;
 
 public class RecordTests : AppTest
 {
-    static float Scale(string path) { return Driver.Find(path).transform.localScale.x; }
-
     static string Sprite(string path) { return Get<Image>(path).sprite.name; }
-
-    /// <summary>Opens CALMEZO past the hint and the guide, as scanning starts.</summary>
-    static void StartScanning()
-    {
-        Driver.LoadScene("CALMEZO");
-        Driver.Click("HintPanel");
-        Driver.Click("GuidePage");
-    }
 
     [Fact]
     public void NormalCaptureCountsDownThenTellsTheNativeApp()

@@ -1,27 +1,10 @@
 using UnityEngine;
-using Vuforia;
 using Xunit;
 
 namespace Scripts.Tests;
 
 public class ScanTests : AppTest
 {
-    static float Scale(string path) { return Driver.Find(path).transform.localScale.x; }
-
-    static bool Recognizing()
-    {
-        CloudRecoBehaviour reco = Get<CloudRecoBehaviour>("CloudRecognition");
-        return reco.enabled && reco.CloudRecoEnabled;
-    }
-
-    /// <summary>Opens CALMEZO, taps the hint and, on a first start, the guide page.</summary>
-    static void StartScanning()
-    {
-        Driver.LoadScene("CALMEZO");
-        Driver.Click("HintPanel");
-        if (Driver.Find("GuidePage").transform.localScale.x == 1) Driver.Click("GuidePage");
-    }
-
     /// <summary>Scans a card and waits until its video has loaded.</summary>
     static void ScanCard(string key)
     {
@@ -35,7 +18,7 @@ public class ScanTests : AppTest
     {
         Driver.LoadScene("CALMEZO");
         Assert.True(Driver.Find("HintPanel").activeInHierarchy);
-        Assert.False(Recognizing());
+        Assert.False(Recognising());
         Assert.False(Driver.Find("FlashButtonFather").activeInHierarchy);
         Assert.Equal(0, Scale("BottomMenu"));
 
@@ -48,14 +31,14 @@ public class ScanTests : AppTest
 
         Driver.Click("GuidePage");
         Assert.Equal("Once", PlayerPrefs.GetString("GuidePage"));
-        Assert.True(Recognizing());
+        Assert.True(Recognising());
 
         // the next start of the app: no guide, scanning at once
         HintPanel.clickHintPanel = false;
         Driver.LoadScene("CALMEZO");
         Driver.Click("HintPanel");
         Assert.Equal(0, Scale("GuidePage"));
-        Assert.True(Recognizing());
+        Assert.True(Recognising());
     }
 
     [Fact]
@@ -98,7 +81,7 @@ public class ScanTests : AppTest
         Assert.Equal(0, Scale("LeaveCardRoot"));
         Assert.Equal(0, Scale("CloseFather"));
         Assert.Equal(1, Scale("BottomMenu"));
-        Assert.True(Recognizing());
+        Assert.True(Recognising());
     }
 
     [Fact]

@@ -101,17 +101,16 @@ namespace UnityEngine
         }
     }
 
+    // Nothing is drawn here: colours and rectangles only take their values.
     public struct Color
     {
-        public float r, g, b, a;
-        public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+        public Color(float r, float g, float b, float a) { }
         public static Color white { get { return new Color(1, 1, 1, 1); } }
     }
 
     public struct Rect
     {
-        public float x, y, width, height;
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        public Rect(float x, float y, float width, float height) { }
     }
 
     public class RectOffset

@@ -1,4 +1,4 @@
-// Stand-in for Unity's media and devices: textures (PNG/JPEG sizes, blank PNGs), sprites, renderers, audio, microphone, animation, asset bundles, screenshots, camera and ray casts.
+// Stand-in for Unity's media and devices: textures (PNG sizes, blank PNGs), sprites, renderers, audio, microphone, animation, asset bundles, screenshots, camera and ray casts.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,7 +23,7 @@ namespace UnityEngine
             this.height = height;
         }
 
-        /// <summary>Takes a PNG or JPEG: its width and height come from its header; false (texture unchanged) for anything else.</summary>
+        /// <summary>Takes a PNG: its width and height come from its header; false (texture unchanged) for anything else.</summary>
         public bool LoadImage(byte[] data)
         {
             int w, h;
@@ -35,7 +35,7 @@ namespace UnityEngine
         }
 
         /// <summary>The PNG it was loaded from, else a blank PNG of its size.</summary>
-        public byte[] EncodeToPNG() { return image != null && image[0] == 0x89 ? image : Png.Blank(width, height); }
+        public byte[] EncodeToPNG() { return image ?? Png.Blank(width, height); }
     }
 
     public sealed class Sprite : Object
@@ -294,7 +294,7 @@ namespace UnityEngine
         }
     }
 
-    // PNG and JPEG headers; blank PNGs.
+    // PNG headers; blank PNGs.
     static class Png
     {
         static readonly uint[] crcTable = new uint[256];
@@ -313,24 +313,10 @@ namespace UnityEngine
         {
             w = h = 0;
             if (d == null) return false;
-            if (d.Length >= 24 && d[0] == 0x89 && d[1] == 'P' && d[2] == 'N' && d[3] == 'G')
-            {
-                w = d[16] << 24 | d[17] << 16 | d[18] << 8 | d[19];
-                h = d[20] << 24 | d[21] << 16 | d[22] << 8 | d[23];
-                return true;
-            }
-            // JPEG: walk the segments to the frame header
-            for (int i = 2; d.Length > 3 && d[0] == 0xFF && d[1] == 0xD8 && i + 8 < d.Length && d[i] == 0xFF; i += 2 + (d[i + 2] << 8 | d[i + 3]))
-            {
-                byte m = d[i + 1];
-                if (m >= 0xC0 && m <= 0xCF && m != 0xC4 && m != 0xC8 && m != 0xCC)
-                {
-                    h = d[i + 5] << 8 | d[i + 6];
-                    w = d[i + 7] << 8 | d[i + 8];
-                    return true;
-                }
-            }
-            return false;
+            if (d.Length < 24 || d[0] != 0x89 || d[1] != 'P' || d[2] != 'N' || d[3] != 'G') return false;
+            w = d[16] << 24 | d[17] << 16 | d[18] << 8 | d[19];
+            h = d[20] << 24 | d[21] << 16 | d[22] << 8 | d[23];
+            return true;
         }
 
         // a fully transparent RGBA image

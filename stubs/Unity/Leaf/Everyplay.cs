@@ -4,7 +4,6 @@ using UnityEngine;
 public static class Everyplay
 {
     static bool recording;
-    static int targetFPS;
 
     public static void StartRecording()
     {
@@ -22,7 +21,8 @@ public static class Everyplay
 
     public static bool IsRecording() { return recording; }
 
-    public static void SetTargetFPS(int fps) { targetFPS = fps; }
+    // No frames are recorded here, so their rate changes nothing.
+    public static void SetTargetFPS(int fps) { }
 
-    internal static void Reset() { recording = false; targetFPS = 0; }
+    internal static void Reset() { recording = false; }
 }

@@ -10,7 +10,6 @@ public abstract class MediaPlayerCtrlBase<T> : MonoBehaviour where T : MediaPlay
     public MEDIAPLAYER_STATE m_CurrentState = MEDIAPLAYER_STATE.NOT_READY;
     public string m_strFileName;
     public VideoReady OnReady;
-    float volume = 1f;
     int loadId;
 
     protected void Awake() { _instance = (T)this; }
@@ -47,7 +46,8 @@ public abstract class MediaPlayerCtrlBase<T> : MonoBehaviour where T : MediaPlay
 
     public void Stop() { if (m_strFileName == null) return; loadId++; m_CurrentState = MEDIAPLAYER_STATE.STOPPED; }
 
-    public void SetVolume(float fVolume) { volume = Mathf.Clamp01(fVolume); }
+    // No sound is played here.
+    public void SetVolume(float fVolume) { }
 }
 
 public class MediaPlayerCtrl : MediaPlayerCtrlBase<MediaPlayerCtrl> { }

@@ -20,7 +20,6 @@ namespace UnityHTTP
         public Stream byteStream;
         public Response response;
         readonly Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-        string formType;
 
         public Request(string method, string uri)
         {
@@ -32,7 +31,6 @@ namespace UnityHTTP
         {
             byteStream = new MemoryStream(form.data);
             foreach (KeyValuePair<string, string> h in form.headers) AddHeader(h.Key, h.Value);
-            formType = form.headers["Content-Type"];
         }
 
         // A later header of the same name replaces the earlier one.
@@ -42,8 +40,6 @@ namespace UnityHTTP
         {
             byte[] body = null;
             if (byteStream != null) { MemoryStream ms = new MemoryStream(); byteStream.CopyTo(ms); body = ms.ToArray(); }
-            // A multipart form body carries the form's own boundary: a Content-Type header that says otherwise is not sent.
-            if (formType != null && formType.StartsWith("multipart/")) headers["Content-Type"] = formType;
             Web.Send(method, uri.AbsoluteUri, body, headers, null, (r, e) =>
             {
                 if (e != null)
