@@ -54,8 +54,8 @@ public class BottomMenu : MonoBehaviour {
 			NormalCAP._instance.EndCAP();
 		}
 		state = BottomMenuState.Discover;
-		// Discover and User hand control back to the native app through CloseUnity, with 0 and 2
-		// as the codes.
+		// Discover and User hand control back to the native app through CloseUnity, with 0 and 4
+		// (the personal centre) as the codes.
 		CFramework.CSingleton<CALMEZONativelyInteractManager>.Instance().CloseUnity (0);
 	}
 	public void OnUserClick()
@@ -65,7 +65,7 @@ public class BottomMenu : MonoBehaviour {
 			NormalCAP._instance.EndCAP();
 		}
 		state = BottomMenuState.User;
-		CFramework.CSingleton<CALMEZONativelyInteractManager>.Instance().CloseUnity (2);
+		CFramework.CSingleton<CALMEZONativelyInteractManager>.Instance().CloseUnity (4);
 	}
 	public void OnSpaceTimeClick()
 	{

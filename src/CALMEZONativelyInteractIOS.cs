@@ -40,9 +40,13 @@ public class CALMEZONativelyInteract : CSingleton<CALMEZONativelyInteract>
 	{
 		string result = string.Empty;
 
+		#if UNITY_ANDROID
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
         result = currentActivity.Call<string>("GetParameter");
+		#elif UNITY_IOS
+			result = GetParameter ();
+		#endif
 
         Debug.Log ("YX_LOG_GetCommonParam : " + result);
 
@@ -52,9 +56,13 @@ public class CALMEZONativelyInteract : CSingleton<CALMEZONativelyInteract>
 
 	public void ShowH5 (string response)
 	{
+		#if UNITY_ANDROID
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
         currentActivity.Call("OpenWeb",response);
+		#elif UNITY_IOS
+			OpenWeb (response);
+		#endif
 	}
 
 	public void CloseUnity (int page = 0)
@@ -84,9 +92,13 @@ public class CALMEZONativelyInteract : CSingleton<CALMEZONativelyInteract>
 	{
 
 		string result = "116.4762,39.98814";
+		#if UNITY_ANDROID
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
         result = currentActivity.Call<string>("NGetLonLat");
+		#elif UNITY_IOS
+			result = NGetLonLat ();
+		#endif
 
 		return result;
 	}
@@ -101,9 +113,13 @@ public class CALMEZONativelyInteract : CSingleton<CALMEZONativelyInteract>
 	{
 
 		int result = 0;
+		#if UNITY_ANDROID
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
         result = currentActivity.Call<int>("NIsLogIn");
+		#elif UNITY_IOS
+			result = NIsLogIn ();
+		#endif
 
 		return result;
 	}

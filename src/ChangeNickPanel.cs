@@ -39,6 +39,7 @@ public class ChangeNickPanel : MonoBehaviour
 
     private void Awake()
     {
+        _instance = this;
         showBackFatherBtn.onClick.AddListener(delegate ()
         {
             OnClickShowBackFatherBtn();

@@ -38,6 +38,7 @@ public class LogInPanel : MonoBehaviour
 
     private void Awake()
     {
+        _instance = this;
         closeFatherBtn.GetComponent<Button>().onClick.AddListener(() =>
         {
             OnClickCloseFatherBtn();

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -48,7 +49,7 @@ public class MicphoneManager : MonoBehaviour
         }
     }
 
-    public void StartRecord()
+    public IEnumerator StartRecord()
     {
         //1先停录制
         //2关音乐循环
@@ -56,11 +57,11 @@ public class MicphoneManager : MonoBehaviour
         _audio.loop = false;
         //3开始录制，建立新的Audio资源
         _audio.clip = Microphone.Start(null, false, 10, int.Parse(sFrequency));
-        // Busy-waits on the main thread until the first sample arrives; if the microphone never
-        // starts, this never returns.
+        // Waits a frame at a time until the first sample arrives, so the frame goes on meanwhile.
         while (Microphone.GetPosition(null) <= 0)
         {
             print("222222走这个循环");
+            yield return null;
         };//让子程序徘徊在这里防止卡住 
         overWhile = true;
         //3播放录制的内容
@@ -73,7 +74,7 @@ public class MicphoneManager : MonoBehaviour
         if (Microphone.IsRecording(null) == false && EveryplayManager._instance.startREC == true && fortest == false)
         {
             fortest = true;
-            StartRecord();
+            StartCoroutine(StartRecord());
             timer = 0;
         }
 
@@ -163,12 +164,6 @@ public class MicphoneManager : MonoBehaviour
 
         _audio.clip.GetData(samples, 0);
 
-        // This writes zero bytes of sample length to path, not the audio; path must be set or the
-        // write throws.
-        byte[] outData = new byte[samples.Length];
-        File.WriteAllBytes(path, outData);
-
-
         byte[] intData = new byte[samples.Length * 2];
 
         // Scales samples from -1..1 to Int16; for example 0.5 becomes 16383, stored little-endian
@@ -182,6 +177,12 @@ public class MicphoneManager : MonoBehaviour
 
             intData[i * 2] = temdata[0];
             intData[i * 2 + 1] = temdata[1];
+        }
+
+        // The converted audio is kept at path, when one is set.
+        if (!string.IsNullOrEmpty(path))
+        {
+            File.WriteAllBytes(path, intData);
         }
 
         if (intData == null || intData.Length <= 0)

@@ -27,6 +27,8 @@ public class MovieManager : CFramework.MonoSingleton<MovieManager>
     {
         CFramework.CDebug.LOG("playMovie" + url);
         videoPlane = CFramework.MonoSingleton<GameObjectManager>.Instance().videoPlane;
+        // Added once: the handler from an earlier call is taken off first.
+        mpc.OnReady -= onReadState;
         mpc.OnReady += onReadState;
         // Saves the surface's picture before loading so stopMovie can put it back. stopMovie
         // relies on playMovie having run first, since it uses this texture and videoPlane.

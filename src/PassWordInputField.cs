@@ -17,11 +17,17 @@ public class PassWordInputField : MonoBehaviour {
 	void Update () 
 	{
 		//用于上墙时关闭云识别（PC版扫描直接开启关闭会出ARCamera错误）
-		if(placeholder.GetComponent<Text> ().enabled == false)
+		// temp marks text already seen (or left by an ended edit), so the flag is set once when text
+		// appears, not again after editing ends; an emptied field is seen afresh.
+		if(placeholder.GetComponent<Text> ().enabled == false && temp == 0)
 		{
 			print("dianjile");
 			clickInputField = true;
 			temp = 1;
+		}
+		else if(placeholder.GetComponent<Text> ().enabled)
+		{
+			temp = 0;
 		}
 		if (clickInputField) 
 		{
@@ -37,6 +43,7 @@ public class PassWordInputField : MonoBehaviour {
 	{
 		print ("on end edit");
 		clickInputField = false;
+		temp = 1;
 	}
 
 

@@ -21,7 +21,7 @@ public class RegisterPanel : MonoBehaviour {
 	public GameObject registerBtn;						
     public GameObject hintText;                         
     private bool isClickGetVerificationCodeBtn =false;   
-    private bool timeOver;                              
+    private bool timeOver = true;                       
     private float timer;                               
 
 	public static RegisterPanel GetInstance  {
@@ -37,6 +37,7 @@ public class RegisterPanel : MonoBehaviour {
 	}
 
 	void Awake () {
+		_instance = this;
 		closeFatherBtn.GetComponent<Button> ().onClick.AddListener (() => 
 		{ 
 			OnClickCloseFatherBtn ();

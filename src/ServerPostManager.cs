@@ -124,6 +124,8 @@ public class ServerPostManager : MonoBehaviour
                             break;
                         case PostType.Other:
                             Debug.Log("iiiiiiiiUpdate  server push error");
+                            // Nothing to show: close the offer as its continue button does.
+                            PositionBtnClick();
                             break;
                         default:
                             break;
@@ -134,8 +136,8 @@ public class ServerPostManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs a single retry after one second; if lbsInfoDic is still empty the type comes out Other
-    /// and nothing shows.
+    /// Runs a single retry after one second; if lbsInfoDic is still empty the type comes out Other,
+    /// nothing shows and scanning goes on.
     /// </summary>
     private IEnumerator WaitSendSuccessful()
     {
@@ -157,6 +159,8 @@ public class ServerPostManager : MonoBehaviour
                 break;
             case PostType.Other:
                 Debug.Log("iiiiiiiiUpdate  server push error");
+                // Nothing to show: close the offer as its continue button does.
+                PositionBtnClick();
                 break;
             default:
                 break;
@@ -170,6 +174,7 @@ public class ServerPostManager : MonoBehaviour
         wordHint.SetActive(true);//打开提示框按钮
 
         //添加点击时间
+        wordHint.GetComponent<Button>().onClick.RemoveAllListeners();
         wordHint.GetComponent<Button>().onClick.AddListener(() => { WordBtnClick(); });
     }
 

@@ -96,7 +96,9 @@ public class TestServerInfo : MonoBehaviour {
 						"load distance:"+arlbsModel.distance.ToString()+
 						"type" +arlbsModel.direction);
 					// Each sector gets a random angle within its 30 degree span, e.g. 2 gives 45
-					// to 75. Rotate adds to the current angle, so repeated replies accumulate.
+					// to 75. Rotate adds to the current angle, so the needle starts from zero on
+					// each reply.
+					compassFather.GetComponent<Transform>().rotation = Quaternion.identity;
 					switch (rotationFormServer) {
 					case RotationFormServer.ling:
 						compassFather.GetComponent<Transform>().Rotate(new Vector3(0,0,Random.Range(345,375)));

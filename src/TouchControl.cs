@@ -35,7 +35,7 @@ public class TouchControl:MonoBehaviour
 				return;
 			}
 			CDebug.LOG(transform.localRotation.x);
-			transform.eulerAngles=new Vector3(transform.localRotation.x+t0delta.x,transform.localRotation.y+t0delta.y,0);
+			transform.eulerAngles=new Vector3(transform.eulerAngles.x+t0delta.x,transform.eulerAngles.y+t0delta.y,0);
 			return;
 		}
 		Touch newTouch1 = Input.GetTouch(0);

@@ -7,7 +7,8 @@ public class TouchController : MonoBehaviour
     // Use this for initialization
 	void Start ()
     {
-        // The drag runs once from Start, not once per press.
+        // The drag runs from Start while the button is still held; Unity also runs OnMouseDown on each
+        // press on this object's collider.
         StartCoroutine(OnMouseDown());
     }
 	
@@ -19,8 +20,8 @@ public class TouchController : MonoBehaviour
         // to it. Reusing ScreenSpace.z keeps its camera depth.
         Vector3 offset = transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, ScreenSpace.z));
         Debug.Log("down");
-        // Once the pointer is over UI the loop ends for good.
-        while (!EventSystem.current.IsPointerOverGameObject())
+        // The drag ends when the button is released or the pointer is over UI.
+        while (Input.GetMouseButton(0) && !EventSystem.current.IsPointerOverGameObject())
         {
             Debug.Log("asdasdas");
             

@@ -46,6 +46,8 @@ public class TouchListener : MonoBehaviour {
             Touch touch = Input.GetTouch(0);
             if (touch.phase == TouchPhase.Began)
             {
+                // Each touch drags only if it begins on this object, whatever an earlier one did.
+                canMove = false;
                 if(mode == MODE_HALF_SCREEN)
                 {
                     // The split line is measured from the bottom as a share of the width, e.g.

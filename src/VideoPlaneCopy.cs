@@ -26,14 +26,15 @@ public class VideoPlaneCopy : MonoBehaviour {
 
     void Start()
     {
-        // Nothing in this class sets temp to true, so Update runs the else branch and resets the
-        // materials every frame.
         particlePretab.SetActive(false);
     }
 
     void Update()
     {
         //还是需要点击屏幕操作
+        // temp holds while the screen is pressed, at touchPos.
+        temp = Input.GetMouseButton(0);
+        touchPos = Input.mousePosition;
         if (temp)
         {
             // Find runs on every frame with a touch, and the camera path must exist.

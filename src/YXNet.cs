@@ -37,7 +37,10 @@ public class YXNet : Singleton<YXNet>
                 case 1:
                     Dictionary<string, object> body = dict["body"] as Dictionary<string, object>;
                     string url = body["balance_url"].ToString();
-                    hbURL(url);
+                    if (hbURL != null)
+                    {
+                        hbURL(url);
+                    }
                     break;
                 default:
                     break;
@@ -57,7 +60,10 @@ public class YXNet : Singleton<YXNet>
         {
             CDebug.LOG("请求结果~" + response.response.Text);
             YXWithdrawModel yxWithDrawModel = JsonUtility.FromJson<YXWithdrawModel>(response.response.Text);
-            withDrawModel(yxWithDrawModel);
+            if (withDrawModel != null)
+            {
+                withDrawModel(yxWithDrawModel);
+            }
 
         }
         );
@@ -121,9 +127,8 @@ public class YXNet : Singleton<YXNet>
         WWWForm form = totalParm.DicConvertToWWWForm();
         form.AddBinaryData("file", byteArray);
         Request request = new Request("POST", "http://api.example/os/ugc/ugcsave1", form);
-        request.AddHeader("Content-Type", "multipart/form-data; boundary=Boundary+1111111111111111");
+        request.AddHeader("Content-Type", form.headers["Content-Type"]);
         request.AddHeader("enctype", "multipart/form-data");
-        request.AddHeader("Content-Type", "text/plain; charset=UTF-8");
         request.AddHeader("userid", YXConfigurationManager.Uid);
 		
         request.Send((response) =>
@@ -131,7 +136,10 @@ public class YXNet : Singleton<YXNet>
             UnityEngine.Debug.Log("YXLOG_录制小视屏上传"+response.response.Text);
             CDebug.LOG("视屏上传后台接口回调 : " + response.response.Text);//{"result":1,"message":"success","body":{"ugc_id":"UGC0000058"}}
             YXUgcVideoModel model = JsonUtility.FromJson<YXUgcVideoModel>(response.response.Text);
-            YXResponse(model);
+            if (YXResponse != null)
+            {
+                YXResponse(model);
+            }
         });
     }
 
@@ -167,7 +175,10 @@ public class YXNet : Singleton<YXNet>
                 YXConfigurationManager.Nick = model.body.nick;
                 YXConfigurationManager.Img_url = model.body.img_url;
             }
-            YXResponse(model);
+            if (YXResponse != null)
+            {
+                YXResponse(model);
+            }
         });
     }
 
@@ -223,7 +234,10 @@ public class YXNet : Singleton<YXNet>
         {
             UnityEngine.Debug.Log("XYLOG_验证码接口返回"+response.response.Text);
             BaseModel model = JsonUtility.FromJson<BaseModel>(response.response.Text);
-            YXResponse(model);
+            if (YXResponse != null)
+            {
+                YXResponse(model);
+            }
         });
     }
     
@@ -266,7 +280,10 @@ public class YXNet : Singleton<YXNet>
                 commonParms.Add("uid", model.body.uid);
                 Singleton<NativeManager>.Instance().SendMessageToNative("PublicParam", commonParms);
             }
-            YXResponse(model);
+            if (YXResponse != null)
+            {
+                YXResponse(model);
+            }
         });
     }
 
@@ -350,7 +367,10 @@ public class YXNet : Singleton<YXNet>
             CDebug.LOG("请求结果~" + response.response.Text);
             MonoBehaviour.print("请求结果~" + response.response.Text);
             YXSecretKeyModel model = JsonUtility.FromJson<YXSecretKeyModel>(response.response.Text);
-            YXResponse(model);
+            if (YXResponse != null)
+            {
+                YXResponse(model);
+            }
         }
         );
     }
@@ -393,7 +413,10 @@ public class YXNet : Singleton<YXNet>
         {
             CDebug.LOG("请求结果~" + response.response.Text);
             CALMEZOProductModel model = CALMEZOProductModel.initWithHashTable((System.Collections.Hashtable)JSON.JsonDecode(response.response.Text));
-            YXResponse(model);
+            if (YXResponse != null)
+            {
+                YXResponse(model);
+            }
         }
         );
     }
@@ -429,7 +452,10 @@ public class YXNet : Singleton<YXNet>
                             YXArLbsModel yx = dt.ConvertDic<YXArLbsModel>();
                             yxARLbsModel.Add(yx);
                         }
-                        YXResponse(yxARLbsModel);
+                        if (YXResponse != null)
+                        {
+                            YXResponse(yxARLbsModel);
+                        }
                     }
                     break;
                 default:

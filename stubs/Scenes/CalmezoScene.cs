@@ -20,6 +20,7 @@ public static class CalmezoScene
         // the AR camera starts the device as the scene loads (again after the app stopped it)
         CameraDevice.Instance.Start();
         GameObject cardRoot = Make("LeaveCardRoot", cam.transform);
+        cardRoot.transform.localPosition = new Vector3(0, 0, 10);
         cardRoot.transform.localScale = Vector3.zero;
         GameObject copy = Make("VideoPlaneCopy", cardRoot.transform);
         copy.AddComponent<MeshRenderer>().enabled = false;

@@ -67,20 +67,19 @@ public static class BackendServer
             await ctx.Response.WriteAsync(answer.ToJsonString(JsonOut));
         }
 
-        // Form fields (url-encoded, or multipart whatever Content-Type says) into form; returns the "file" part.
+        // Form fields (url-encoded, or multipart with the boundary its Content-Type names) into form; returns the "file" part.
         static async Task<byte[]> ReadBody(HttpRequest req, Dictionary<string, string> form)
         {
             var ms = new MemoryStream();
             await req.Body.CopyToAsync(ms);
             byte[] bytes = ms.ToArray();
-            string text = Encoding.UTF8.GetString(bytes);
-            if (!text.StartsWith("--"))
+            if (!MediaTypeHeaderValue.TryParse(req.ContentType, out var type) || type.MediaType != "multipart/form-data")
             {
-                foreach (var p in QueryHelpers.ParseQuery(text)) form[p.Key] = p.Value;
+                foreach (var p in QueryHelpers.ParseQuery(Encoding.UTF8.GetString(bytes))) form[p.Key] = p.Value;
                 return null;
             }
             byte[] file = null;
-            var reader = new MultipartReader(text.Substring(2, text.IndexOf('\r') - 2), new MemoryStream(bytes));
+            var reader = new MultipartReader(HeaderUtilities.RemoveQuotes(type.Boundary).Value, new MemoryStream(bytes));
             for (var s = await reader.ReadNextSectionAsync(); s != null; s = await reader.ReadNextSectionAsync())
             {
                 var cd = ContentDispositionHeaderValue.Parse(s.ContentDisposition);

@@ -103,6 +103,17 @@ public class ExtrasTests : AppTest
     }
 
     [Fact]
+    public void CallsWithoutACallbackStillComplete()
+    {
+        Singleton<YXNet>.Instance().GrantHB("1002", "3");
+        Singleton<YXNet>.Instance().GetArLbsData();
+        Singleton<YXNet>.Instance().LogIn(NewPhone(), "secret1");
+        Assert.True(Driver.WaitUntil(() => Logged("balance_url") && Logged("YX_LOG_RESPONSE") && Logged("XYLOG_用户登录接口"), 5));
+        Driver.Step();
+        Assert.False(Logged("Exception"));
+    }
+
+    [Fact]
     public void VisionRequestAnswersTheNewsList()
     {
         VisionModel model = null;

@@ -124,7 +124,15 @@ public class LogInTests : AppTest
         Assert.False(Driver.Find("/Canvas").activeSelf);
 
         Driver.Click("LogInBg/LogInPanel/RegisterFatherBtn");
+        Assert.Same(Get<RegisterPanel>("LogInBg/RegisterPanel"), RegisterPanel.GetInstance);
         Driver.Type("LogInBg/RegisterPanel/PhoneNumInputField", phone);
+        // no code asked for yet: nothing is sent
+        Driver.Type("LogInBg/RegisterPanel/VerificationInputField", "1234");
+        Driver.Type("LogInBg/RegisterPanel/NickNameInputField", "Amy");
+        Driver.Type("LogInBg/RegisterPanel/PasswordInputField", "secret1");
+        Driver.Click("LogInBg/RegisterPanel/RegisterBtn");
+        Assert.Equal("请获取验证码", Label("LogInBg/RegisterPanel/HintText"));
+        Assert.False(Logged("XYLOG_用户注册接口"));
         Driver.Click("LogInBg/RegisterPanel/GetVerificationCodeBtn");
         Assert.Equal("验证成功", Label("LogInBg/RegisterPanel/HintText"));
         Driver.Type("LogInBg/RegisterPanel/VerificationInputField", SmsCode(phone));

@@ -142,13 +142,14 @@ public class NativeTests : AppTest
         Driver.Type("PasswordCanvas/SecretKeyInputField", "YX20");
         Driver.Send("YXUnityAPI", "NStartUnity", "1");
         Driver.Step();
-        Assert.False(Recognising());
+        // the edit has ended: the field no longer closes recognition
+        Assert.True(Recognising());
         Driver.Click("PasswordCanvas/CloseBtn");
 
         Driver.Click("DiscoverFather");
         Assert.False(CameraDevice.Instance.Started);
         Driver.Send("YXUnityAPI", "NStartUnity", "1");
         Driver.Click("UserFather");
-        Assert.True(Logged("native: StopUnity 2"));
+        Assert.True(Logged("native: StopUnity 4"));
     }
 }

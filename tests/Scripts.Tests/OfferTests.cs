@@ -36,6 +36,31 @@ public class OfferTests : AppTest
         Assert.Equal("http://h5.example/offer.html", web["url"]);
         Assert.Equal(0, ((Hashtable)web["hongbao"])["pid"]);
         Assert.Equal(-1, ((Hashtable)web["hongbao"])["req"]);
+
+        // a second text offer, after a failed scan: one tap, one page request
+        Driver.Click("HintPanel");
+        Driver.Click("GuidePage");
+        Driver.Wait(7);
+        Log.Clear();
+        Driver.Click("WordHint");
+        Assert.Single(Log, l => l.StartsWith("YX_LOG_ShowH5Jsonnnnnnnnnn"));
+    }
+
+    [Fact]
+    public void AnOfferWithNoReplyLetsScanningGoOn()
+    {
+        System.Net.IWebProxy backend = System.Net.Http.HttpClient.DefaultProxy;
+        StartScanning();
+        try
+        {
+            System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:1");
+            Driver.Wait(5.5f);
+            Assert.False(Recognising());
+            Driver.Wait(1.5f);
+        }
+        finally { System.Net.Http.HttpClient.DefaultProxy = backend; }
+        Assert.False(Driver.Find("ServerPost").activeSelf);
+        Assert.True(Recognising());
     }
 
     [Fact]
@@ -72,8 +97,12 @@ public class OfferTests : AppTest
     public void TestServerInfoShowsTheStoreOnATouch()
     {
         Driver.LoadScene("0_Launch");
-        Driver.Touch(100, 200);
-        Driver.Wait(1);
+        // each reply turns the needle afresh
+        for (int i = 0; i < 3; i++)
+        {
+            Driver.Touch(100, 200);
+            Driver.Wait(1);
+        }
 
         Assert.Equal("377.2米", Get<Text>("TestServerInfo/DistanceText").text);
         Assert.InRange(Turn("TestServerInfo/Compass"), 315, 345);   // sector 11

@@ -174,6 +174,17 @@ public class PendantTests : AppTest
         Assert.False(Shown("ScrollPanel"));
         Assert.False(Shown("ePendant(Clone)/Background"));
         Assert.Equal(TouchListener.MODE_FULL_SCREEN, model.GetComponent<TouchListener>().mode);
+        // a drag that ends as two fingers lift does not carry over to a touch beside the model
+        Touch Finger(float x, float y, TouchPhase phase) { return new Touch { position = new Vector2(x, y), phase = phase }; }
+        Input.SetTouches(Finger(450, 800, TouchPhase.Began));
+        Driver.Step();
+        Input.SetTouches(Finger(450, 800, TouchPhase.Moved), Finger(600, 900, TouchPhase.Began));
+        Driver.Step();
+        Input.SetTouches(Finger(450, 800, TouchPhase.Ended), Finger(600, 900, TouchPhase.Ended));
+        Driver.Step();
+        Vector3 at = model.localPosition;
+        Driver.Drag(100, 1200, 200, 1250, 0.2f);
+        Assert.Equal(at, model.localPosition);
         Driver.Click("HideBTN");
         Assert.True(Shown("ScrollPanel"));
         Assert.Equal(TouchListener.MODE_HALF_SCREEN, model.GetComponent<TouchListener>().mode);

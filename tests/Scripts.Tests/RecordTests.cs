@@ -148,5 +148,9 @@ public class RecordTests : AppTest
         Assert.False(Microphone.IsRecording(null));
         Assert.False(Everyplay.IsRecording());
         Assert.True(Driver.Find("CAPProgressCanvas").activeSelf);
+
+        // Q keeps the clip as 16-bit samples at the manager's path
+        Driver.Key("Q");
+        Assert.Equal(2 * Get<AudioSource>("MicphoneManager").clip.samples, new FileInfo(Get<MicphoneManager>("MicphoneManager").path).Length);
     }
 }

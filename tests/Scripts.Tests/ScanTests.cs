@@ -74,6 +74,14 @@ public class ScanTests : AppTest
         Assert.Equal(new Vector3(1, 1, 0.5625f), Driver.Find("VideoPlaneCopy").transform.localScale);
         Assert.Equal(ShowVideoWay.LeaveCard, LeaveCardManager._instance.showVideoWay);
         Assert.Equal(0, Scale("CloudRecoTarget/VideoPlane"));
+        // a press on the copy plane lights its frame until released
+        Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+        Input.SetMouse(centre, true);
+        Driver.Step();
+        Assert.True(Driver.Find("Particle").activeSelf);
+        Input.SetMouse(centre, false);
+        Driver.Step();
+        Assert.False(Driver.Find("Particle").activeSelf);
 
         Driver.Click("CloseFather");
         Assert.Null(Get<MediaPlayerCtrl>("CloudRecoTarget/VideoPlane").m_strFileName);

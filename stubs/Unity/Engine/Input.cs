@@ -42,6 +42,7 @@ namespace UnityEngine
         public static int touchCount { get { return touches.Length; } }
         public static Touch GetTouch(int index) { return touches[index]; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
+        public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
         /// <summary>The fingers on the screen from the next frame on, until changed (the driver sets each frame's phases).</summary>

@@ -10,6 +10,7 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { calls.Add(call); }
+        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke() { foreach (UnityAction c in calls.ToArray()) c(); }
     }
 
