@@ -34,9 +34,9 @@ public class AutoGrid : MonoBehaviour {
         }
 	}
     /// <summary>
-    /// Assumes a GridLayoutGroup on the same object and one cell per child; padding and spacing are
-    /// counted per child, so 3 children of 100 wide with 10 left, 10 right and 5 spacing give a
-    /// width of 375.
+    /// Assumes a GridLayoutGroup on the same object and one cell per child; spacing is counted per
+    /// child and padding once, so 3 children of 100 wide with 10 left, 10 right and 5 spacing give a
+    /// width of 335.
     /// </summary>
     void ResizeGrid()
     {
@@ -46,7 +46,7 @@ public class AutoGrid : MonoBehaviour {
         GridLayoutGroup grid = transform.GetComponent<GridLayoutGroup>();
         if(grid.startAxis == GridLayoutGroup.Axis.Horizontal)
         {
-            width = (grid.cellSize.x + grid.padding.left + grid.padding.right + grid.spacing.x) * childCount;
+            width = (grid.cellSize.x + grid.spacing.x) * childCount + grid.padding.left + grid.padding.right;
             height = (grid.cellSize.y + grid.padding.top + grid.padding.bottom);
             // Skips the RectTransform write when the size has not changed since the last resize.
             if (width != oldWidth || height != oldHeight)
@@ -59,7 +59,7 @@ public class AutoGrid : MonoBehaviour {
         else
         {
             width = (grid.cellSize.x + grid.padding.left + grid.padding.right);
-            height = (grid.cellSize.y + grid.padding.top + grid.padding.bottom + grid.spacing.y) * childCount;
+            height = (grid.cellSize.y + grid.spacing.y) * childCount + grid.padding.top + grid.padding.bottom;
             if (width != oldWidth || height != oldHeight)
             {
                 setSize(width, height);

@@ -33,7 +33,7 @@ public class BottomMenu : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		
+		UpdateState ();
 	}
 	public void ShowBottomMenu()
 	{

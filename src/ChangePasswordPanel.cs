@@ -97,8 +97,8 @@ public class ChangePasswordPanel : MonoBehaviour
     //点击获取验证码按钮
     public void OnClickGetVerificationCodeBtn()
     {
-        // The code is sent to the stored account phone, not to any typed number.
-        string phoneStr = YXConfigurationManager.Phone;
+        // The code is sent to the stored account phone, not to any typed number; none is empty.
+        string phoneStr = YXConfigurationManager.Phone ?? string.Empty;
         print("可能是新更换的手机号码： " + phoneStr);
         //手机号码输入框 格式验证
         if (VerifyStr(11, phoneStr, "手机号码不能少于11位") != string.Empty)

@@ -93,12 +93,12 @@ public class MicphoneManager : MonoBehaviour
         // end the recording.
         if (timer >= 9.8f && fortest == true)
         {
-            timer = 0;
             StopRecord();
             fortest = false;
             print("声音录制时间到了");
             EveryplayManager._instance.endREC = true;
             text.text = "录制完成" + timer.ToString();
+            timer = 0;
         }
 
         if (Input.GetKeyDown(KeyCode.Q))
@@ -129,6 +129,10 @@ public class MicphoneManager : MonoBehaviour
         }
 
         byte[] data = GetClipData();
+        if (data == null)
+        {
+            return;
+        }
         string info = "total length:" + data.Length + " time:" + _audio.time;
         print(info);
     }

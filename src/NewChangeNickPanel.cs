@@ -139,7 +139,8 @@ public class NewChangeNickPanel : MonoBehaviour {
 
         hintText.text = str;
         // Every call starts a new hide timer, so an earlier one can hide a later hint early.
-        StartCoroutine(HideHintGo());
+        StopCoroutine("HideHintGo");
+        StartCoroutine("HideHintGo");
     }
 
     System.Collections.IEnumerator HideHintGo()

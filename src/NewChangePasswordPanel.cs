@@ -229,7 +229,8 @@ public class NewChangePasswordPanel : MonoBehaviour
 			hintImage.GetComponent<Image>().sprite=hintImages[2];
 		}
 		hintText.text=str;
-		StartCoroutine(HideHintGo());
+		StopCoroutine("HideHintGo");
+		StartCoroutine("HideHintGo");
 	}
 
 	private IEnumerator HideHintGo()

@@ -198,7 +198,8 @@ public class NewChangePhonePanel : MonoBehaviour
 			hintImage.GetComponent<Image>().sprite=hintImages[2];
 		}
 		hintText.text=str;
-		StartCoroutine(HideHintGo());
+		StopCoroutine("HideHintGo");
+		StartCoroutine("HideHintGo");
 	}
 
 	/// <summary>

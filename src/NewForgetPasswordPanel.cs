@@ -268,7 +268,8 @@ public class NewForgetPasswordPanel : MonoBehaviour
         hintText.text = str;
         // Each call starts its own hide coroutine, so an earlier call's timer can hide a later
         // hint before its full 1.5 s.
-        StartCoroutine(HideHintGo());
+        StopCoroutine("HideHintGo");
+        StartCoroutine("HideHintGo");
     }
 
     IEnumerator HideHintGo()

@@ -356,8 +356,9 @@ public class NewLogInScript : MonoBehaviour {
             hintImage.GetComponent<Image>().sprite = hintImages[2];
         }
         hintText.text = str;
-        // Every call starts its own 1.5 s hide, so an older timer can hide a newer hint early.
-        StartCoroutine(HideHintGo());
+        // A newer hint restarts the 1.5 s hide.
+        StopCoroutine("HideHintGo");
+        StartCoroutine("HideHintGo");
     }
 
     /// <summary>

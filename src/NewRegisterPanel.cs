@@ -314,7 +314,8 @@ public class NewRegisterPanel : MonoBehaviour
             hintImage.GetComponent<Image>().sprite = hintImages[2];
         }
         hintText.text = str;
-        StartCoroutine(HideHintGo());
+        StopCoroutine("HideHintGo");
+        StartCoroutine("HideHintGo");
     }
 
     IEnumerator HideHintGo()

@@ -333,7 +333,7 @@ public class pendantUIControl :BaseUIControl
             }
         }
 
-        if(string.IsNullOrEmpty(currentPendantName))
+        if(string.IsNullOrEmpty(currentPendantName) && Grid.childCount > 1)
         {
             GameObject first = Grid.GetChild(1).gameObject;
 

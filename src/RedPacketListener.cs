@@ -55,16 +55,16 @@ public class RedPacketListener : MonoBehaviour {
                         needTime = true;
                     }
                 }
-            } else if(touch.phase == TouchPhase.Moved && needTime)
+            } else if((touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary) && needTime)
             {
-                // Time is only added in Moved frames, so a finger held still never passes the 0.3
-                // s limit.
+                // Time is added while the finger moves or rests, so a long press passes the 0.3 s
+                // limit.
                 time += Time.deltaTime;
             } else if(touch.phase == TouchPhase.Ended)
             {
                 if(time <= 0.3f && needTime && (null != onclick) && (!isClicked)){
-                    // A tap only counts if the touch began on this object, moved for at most 0.3 s
-                    // of frames and the packet is not yet clicked.
+                    // A tap only counts if the touch began on this object, lasted at most 0.3 s of
+                    // frames and the packet is not yet clicked.
                     onclick();
                 }
                 time = 0;

@@ -156,7 +156,8 @@ public class SecretKeyBTN : MonoBehaviour {
 
 		hintText.text = str;
 
-		StartCoroutine(HideHintGo());
+		StopCoroutine("HideHintGo");
+		StartCoroutine("HideHintGo");
 	}
 
 	IEnumerator HideHintGo()

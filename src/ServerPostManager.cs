@@ -253,6 +253,7 @@ public class ServerPostManager : MonoBehaviour
 
 
         //添加点击时间
+        clickGoOn.GetComponent<Button>().onClick.RemoveAllListeners();
         clickGoOn.GetComponent<Button>().onClick.AddListener(() => { PositionBtnClick(); });
     }
 
@@ -385,6 +386,11 @@ public class ServerPostManager : MonoBehaviour
     {
         WWW www = new WWW(url);
         yield return www;
+        // A failed download leaves the background as it was.
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            yield break;
+        }
         Texture2D texture2D = new Texture2D(512, 512);
         texture2D = www.texture;
         byte[] bytes = texture2D.EncodeToPNG();

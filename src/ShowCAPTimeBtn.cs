@@ -131,12 +131,13 @@ public class ShowCAPTimeBtn : MonoBehaviour {
 		fillImage.GetComponent<Image>().fillAmount = 1;
 	}
 	/// <summary>
-	/// Tapping the hint during the first 2 seconds cancels the recording; the button is disabled so
-	/// it cannot be tapped during the 2 second wait.
+	/// Tapping the hint during the first 2 seconds cancels the recording; the hint button hides and
+	/// this button is disabled, so neither can be tapped during the 2 second wait.
 	/// </summary>
 	public void OnClickHintTextBtn()
 	{
 		hintText.gameObject.SetActive (true);
+		hintTextBtn.SetActive (false);
 		if(LoadingPanel._instance.showRedBallCoroutine)
 		{
 			ContentManager._instance.StopCoroutine("waitShowRedButton");

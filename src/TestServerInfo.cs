@@ -61,9 +61,8 @@ public class TestServerInfo : MonoBehaviour {
 		if (Input.GetMouseButtonDown(0)) {
 			print (2);
 			WWWForm form = TestWWWForm();
-			// Longitude first, then latitude; ToString uses the current culture, so a
-			// comma-decimal locale would corrupt the pair.
-			locationStr = 116.42762.ToString()+","+39.885141.ToString();
+			// Longitude first, then latitude, with a point as the decimal mark in any culture.
+			locationStr = 116.42762.ToString(System.Globalization.CultureInfo.InvariantCulture)+","+39.885141.ToString(System.Globalization.CultureInfo.InvariantCulture);
 			form.AddField ("location", locationStr);
 
 			Debug.Log ("locationStr" + locationStr);
@@ -146,9 +145,11 @@ public class TestServerInfo : MonoBehaviour {
 	}
 	IEnumerator LoadImg(string url){
 		www = new WWW (url);
-		// No error check: on a failed download texture is a placeholder and still gets saved and
-		// shown.
 		yield return www;
+		// A failed download leaves the image as it was.
+		if (!string.IsNullOrEmpty(www.error)) {
+			yield break;
+		}
 		texture2D = www.texture;
 		byte[] bytes = texture2D.EncodeToPNG ();
 		System.IO.File.WriteAllBytes (System.IO.Path.Combine(Application.persistentDataPath, System.IO.Path.GetFileName(filePath)), bytes);

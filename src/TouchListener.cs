@@ -172,8 +172,8 @@ public class TouchListener : MonoBehaviour {
             CDebug.LOG("Scale is: " + scale);
             CDebug.LOG("new_distance is: " + new_distance + ",old_distance is: " + old_distance);
 
-            // Only x and y are scaled; z is set to 0.
-            this.transform.localScale = new Vector3(this.transform.localScale.x*scale, this.transform.localScale.y*scale);
+            // Only x and y are scaled; z keeps its value.
+            this.transform.localScale = new Vector3(this.transform.localScale.x*scale, this.transform.localScale.y*scale, this.transform.localScale.z);
             // The scale factor builds up frame by frame from the last distance.
             old_distance = new_distance;
         }

@@ -659,7 +659,7 @@ public class YXNet : Singleton<YXNet>
 		}
         float latitude = Input.location.lastData.latitude;
         float longitude = Input.location.lastData.longitude;
-        string latLon = longitude.ToString() + "," + latitude.ToString();
+        string latLon = longitude.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + latitude.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		CDebug.LOG("latLon" + latLon);
         return latLon;
     }
