@@ -40,7 +40,7 @@ public class CALMEZONativelyInteractManager : CSingleton<CALMEZONativelyInteract
         LeaveCardManager._instance.HideCopyPlane();
         // The host is asked to stop before recognition, flash, camera and content are closed here.
         CSingleton<CALMEZONativelyInteract>.Instance().CloseUnity(page);
-        RedBallButton._instance.hideButton(false);
+        RedBallButton._instance.showButton(false);
         CSingleton<YXFunction>.Instance().CloseCloudReco();
         CSingleton<YXFunction>.Instance().CloseFlash();
         CSingleton<YXFunction>.Instance().CloseCameraDevice();

@@ -46,18 +46,18 @@ public class CALMEZOProductModel {
 			if (null != productM.videoWH) {
 				productM.videoWH = (string)productM.body["videoWH"];
 				string[] videoWHArr = productM.videoWH.Split('_');
-				string fistWH = videoWHArr[0];
+				string firstWH = videoWHArr[0];
 				string secondWH = videoWHArr[1];
-				productM.VW = int.Parse(fistWH);
+				productM.VW = int.Parse(firstWH);
 				productM.VH = int.Parse(secondWH);
 				// Both operands are floats, so 1280 / 720 gives about 1.78.
 				productM.VAspectRatio = productM.VW / productM.VH;
 			}
 			if (null != productM.picWH) {
 				string[] picWHArr = productM.picWH.Split('|');
-				string fistWH = picWHArr[0];
+				string firstWH = picWHArr[0];
 				string secondWH = picWHArr[1];
-				productM.IW = int.Parse(fistWH);
+				productM.IW = int.Parse(firstWH);
 				productM.IH = int.Parse(secondWH);
 				// Image ratio is scaled by 0.1, so "800|400" gives 0.2 rather than 2.
 				productM.AspectRatio = productM.IW / productM.IH * 0.1f;

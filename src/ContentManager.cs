@@ -112,7 +112,7 @@ public class ContentManager : MonoBehaviour, ICloudRecoEventHandler, ITrackableE
 	public IEnumerator waitShowRedButton(float t)
 	{
 		yield return new WaitForSeconds(t + product.delay_time);
-		RedBallButton._instance.hideButton(true);
+		RedBallButton._instance.showButton(true);
 	}
 
 	/// <summary>

@@ -16,11 +16,11 @@ public class EventTriggerListener : EventTrigger
     public static EventTriggerListener Get( GameObject go )
     {
         //先获取该组件，如果不存在则添加
-        EventTriggerListener lister = go.GetComponent<EventTriggerListener>();
-        if ( null == lister )
-            lister = go.AddComponent<EventTriggerListener>();
+        EventTriggerListener listener = go.GetComponent<EventTriggerListener>();
+        if ( null == listener )
+            listener = go.AddComponent<EventTriggerListener>();
 
-        return lister;
+        return listener;
 
     }
 

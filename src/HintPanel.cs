@@ -68,8 +68,7 @@ public class HintPanel : MonoBehaviour {
 	//显示自定义提示框（判断是否之前点击并记录）
 	public void ShowOrHideHintPanel()
 	{
-		bool temp = IsClickHintPanel ();
-		if (temp) 
+		if (IsClickHintPanel ()) 
 		{
 			startReadyShow = true;
 			// Turns on the target, the recognition flag and the behaviour, in that order, without

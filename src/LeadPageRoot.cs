@@ -33,17 +33,17 @@ public class LeadPageRoot : MonoBehaviour
     public static string clickName;
 
 
-    bool temp1;
-    bool temp2;
-    bool temp3;
-    bool temp4;
-    bool temp5;
-    bool temp6;
+    bool page1ToLeft;
+    bool page2ToLeft;
+    bool page3Stays;
+    bool page1Stays;
+    bool page2ToRight;
+    bool page3ToRight;
     /// <summary>
     /// Set when a swipe is accepted and cleared when that slide ends. While it is set, swipes are
     /// ignored, so two slides never run at once.
     /// </summary>
-    bool lockSwith;
+    bool lockSwitch;
 
 
 
@@ -78,7 +78,7 @@ public class LeadPageRoot : MonoBehaviour
 
 
         //1到左边
-        if (temp1)
+        if (page1ToLeft)
         {
             CDebug.LOG("temp1 真");
             // Lerp by Time.deltaTime * speed closes a fixed fraction of the remaining gap each
@@ -90,105 +90,105 @@ public class LeadPageRoot : MonoBehaviour
             // exactly onto its point, and releases the lock.
             if (Vector3.Distance(leadPage1.transform.localPosition, swapLeftVec) < 5)
             {
-                temp1 = false;
+                page1ToLeft = false;
                 //左滑开锁
-                lockSwith = false;
+                lockSwitch = false;
                leadPage1.transform.localPosition = swapLeftVec;
             }
             if (Vector3.Distance(leadPage2.transform.localPosition, swapCenterVec) < 5)
             {
-                temp1 = false;
+                page1ToLeft = false;
                 //左滑开锁
-                lockSwith = false;
+                lockSwitch = false;
                 leadPage2.transform.localPosition = swapCenterVec;
             }
         }
 
         //2到左边
-        if (temp2)
+        if (page2ToLeft)
         {
             CDebug.LOG("temp2 真");
             leadPage2.transform.localPosition = Vector3.Lerp(leadPage2.transform.localPosition, swapLeftVec, Time.deltaTime * speed);
             leadPage3.transform.localPosition = Vector3.Lerp(leadPage3.transform.localPosition, swapCenterVec, Time.deltaTime * speed);
             if (Vector3.Distance(leadPage2.transform.localPosition, swapLeftVec) < 5)
             {
-                temp2 = false;
+                page2ToLeft = false;
                 //左滑开锁
-                lockSwith = false;
+                lockSwitch = false;
                 leadPage2.transform.localPosition = swapLeftVec;
 
             }
             if (Vector3.Distance(leadPage3.transform.localPosition, swapCenterVec) < 5)
             {
-                temp2 = false;
+                page2ToLeft = false;
                 //左滑开锁
-                lockSwith = false;
+                lockSwitch = false;
                 leadPage3.transform.localPosition = swapCenterVec;
 
             }
         }
 
         //3不变
-        if (temp3)
+        if (page3Stays)
         {
             // This is the last page, so nothing moves and only the lock is released.
             CDebug.LOG("第三个不能往左了");
             //左滑开锁
-            lockSwith = false;
-            temp3 = false;
+            lockSwitch = false;
+            page3Stays = false;
         }
 
 
         //1不变
-        if (temp4)
+        if (page1Stays)
         {
             // This is the first page, so nothing moves and only the lock is released.
             CDebug.LOG("第一个不能往右了");
             //右滑开锁
-            lockSwith = false;
-            temp4 = false;
+            lockSwitch = false;
+            page1Stays = false;
         }
         //2到右边
-        if (temp5)
+        if (page2ToRight)
         {
             CDebug.LOG("temp5 真");
             leadPage1.transform.localPosition = Vector3.Lerp(leadPage1.transform.localPosition, swapCenterVec, Time.deltaTime * speed);
             leadPage2.transform.localPosition = Vector3.Lerp(leadPage2.transform.localPosition, swapRightVec, Time.deltaTime * speed);
             if (Vector3.Distance(leadPage1.transform.localPosition, swapCenterVec) < 5)
             {
-                temp5 = false;
+                page2ToRight = false;
                 //右滑开锁
-                lockSwith = false;
+                lockSwitch = false;
                 leadPage1.transform.localPosition = swapCenterVec;
 
             }
             if (Vector3.Distance(leadPage2.transform.localPosition, swapRightVec) < 5)
             {
-                temp5 = false;
+                page2ToRight = false;
                 //右滑开锁
-                lockSwith = false;
+                lockSwitch = false;
                 leadPage2.transform.localPosition = swapRightVec;
             }
         }
 
         //3到右边
-        if (temp6)
+        if (page3ToRight)
         {
             CDebug.LOG("temp6真");
             leadPage2.transform.localPosition = Vector3.Lerp(leadPage2.transform.localPosition, swapCenterVec, Time.deltaTime * speed);
             leadPage3.transform.localPosition = Vector3.Lerp(leadPage3.transform.localPosition, swapRightVec, Time.deltaTime * speed);
             if (Vector3.Distance(leadPage2.transform.localPosition, swapCenterVec) < 5)
             {
-                temp6 = false;
+                page3ToRight = false;
                 //右滑开锁
-                lockSwith = false;
+                lockSwitch = false;
                 leadPage2.transform.localPosition = swapCenterVec;
             }
             if (Vector3.Distance(leadPage3.transform.localPosition, swapRightVec) < 5)
             {
-                temp6 = false;
+                page3ToRight = false;
                 //右滑开锁
-                lockSwith = false;
+                lockSwitch = false;
                 leadPage3.transform.localPosition = swapRightVec;
 
             }
@@ -206,7 +206,7 @@ public class LeadPageRoot : MonoBehaviour
 
 
         //如果上锁了不看输入
-        if (lockSwith)
+        if (lockSwitch)
         {
             return;
         }
@@ -223,19 +223,19 @@ public class LeadPageRoot : MonoBehaviour
                     if (clickName == leadPage1.name)
                     {
                         //平行转换
-                        lockSwith = true;
-                        temp1 = true;
+                        lockSwitch = true;
+                        page1ToLeft = true;
                     }
                     else if (clickName == leadPage2.name)
                     {
                         //平行转换
-                        lockSwith = true;
-                        temp2 = true;
+                        lockSwitch = true;
+                        page2ToLeft = true;
                     }
                     else if (clickName == leadPage3.name)
                     {
-                        lockSwith = true;
-                        temp3 = true;
+                        lockSwitch = true;
+                        page3Stays = true;
 
                     }
 
@@ -248,19 +248,19 @@ public class LeadPageRoot : MonoBehaviour
                     if (clickName == leadPage1.name)
                     {
                         //平行转换
-                        lockSwith = true;
-                        temp4 = true;
+                        lockSwitch = true;
+                        page1Stays = true;
                     }
                     else if (clickName == leadPage2.name)
                     {
                         //平行转换
-                        lockSwith = true;
-                        temp5 = true;
+                        lockSwitch = true;
+                        page2ToRight = true;
                     }
                     else if (clickName == leadPage3.name)
                     {
-                        lockSwith = true;
-                        temp6 = true;
+                        lockSwitch = true;
+                        page3ToRight = true;
 
                     }
                 }

@@ -111,7 +111,7 @@ public class LeaveCardManager : MonoBehaviour {
 		ContentManager._instance.canShowLoading = false;
 		ContentManager._instance.videoPlaying = false;
 		ContentManager._instance.hadRedBall = false;
-		RedBallButton._instance.hideButton(false);
+		RedBallButton._instance.showButton(false);
 		LogIn._instance.HideLogIn();
 		// Load(null) is called before Stop to drop the current URL and free the player.
 		videoPlane.GetComponent<MediaPlayerCtrl>().Load(null);
@@ -142,7 +142,7 @@ public class LeaveCardManager : MonoBehaviour {
 			ContentManager._instance.StopCoroutine("waitShowRedButton");
 			LoadingPanel._instance.showRedBallCoroutine = false;
 		}		
-		RedBallButton._instance.hideButton(false);
+		RedBallButton._instance.showButton(false);
 		ContentManager._instance.canShowLoading = false;
 		ContentManager._instance.videoPlaying = false;
 		videoPlaneCopy.GetComponent<MediaPlayerCtrlCopy>().SetVolume(0);

@@ -18,7 +18,7 @@ public class LoadingPanel : MonoBehaviour {
 	public bool showRedBallCoroutine = false;
 
 	//临时变量2
-	bool temp = false;
+	bool loadingShown = false;
 	// Use this for initialization
 	void Awake () 
 	{
@@ -55,9 +55,9 @@ public class LoadingPanel : MonoBehaviour {
 					// Scale 2 is the visible size; zero hides the overlay while keeping it active.
 					gameObject.transform.localScale = new Vector3 (2f, 2f, 1f);
 					loadingImage.GetComponent<LoadControllerAnim>().enabled = true;
-					// temp records that loading was shown; the return skips the reward check until
-					// loading ends.
-					temp = true;
+					// loadingShown records that loading was shown; the return skips the reward check
+					// until loading ends.
+					loadingShown = true;
 					return;
 				}else
 				{
@@ -76,7 +76,7 @@ public class LoadingPanel : MonoBehaviour {
 			loadingImage.GetComponent<LoadControllerAnim>().enabled = false;
 		}
 		//是否显示红包
-		if (temp == true) 
+		if (loadingShown == true) 
 		{
 			// The reward shows only once per flag set and never while either recording runs;
 			// hadRedBall is cleared so it does not start again.
@@ -84,7 +84,7 @@ public class LoadingPanel : MonoBehaviour {
 			{
 				ContentManager._instance.StartCoroutine("waitShowRedButton",0.2f);
 				showRedBallCoroutine = true;
-				temp =false;
+				loadingShown =false;
 				ContentManager._instance.hadRedBall = false;
 			}
 		}

@@ -12,7 +12,7 @@ public class MenuBTN : MonoBehaviour {
     
     
     private GameObject goGoldBgImage;
-    private bool temp = false;
+    private bool goldHidden = false;
     private float timer = 0.0f;
     private bool closeAnima = false;
     private float closeTime = 0.0f;
@@ -76,7 +76,7 @@ public class MenuBTN : MonoBehaviour {
             timer += Time.deltaTime;
             if (timer > 0.3f)
             {
-                temp = !temp;
+                goldHidden = !goldHidden;
                 timer = 0.0f;
             }
         }
@@ -86,11 +86,11 @@ public class MenuBTN : MonoBehaviour {
         }
 
         //播放动画
-        if (temp)
+        if (goldHidden)
         {
             goGoldBgImage.transform.localScale = Vector3.zero;
         }
-        else if (!temp)
+        else if (!goldHidden)
         {
             goGoldBgImage.transform.localScale = Vector3.one;
         }

@@ -176,11 +176,11 @@ public class MicphoneManager : MonoBehaviour
 
         for (int i = 0; i < samples.Length; i++)
         {
-            short temshort = (short)(samples[i] * rescaleFactor);
-            byte[] temdata = System.BitConverter.GetBytes(temshort);
+            short sample = (short)(samples[i] * rescaleFactor);
+            byte[] sampleBytes = System.BitConverter.GetBytes(sample);
 
-            intData[i * 2] = temdata[0];
-            intData[i * 2 + 1] = temdata[1];
+            intData[i * 2] = sampleBytes[0];
+            intData[i * 2 + 1] = sampleBytes[1];
         }
 
         // The converted audio is kept at path, when one is set.

@@ -28,8 +28,8 @@ public class MovieManager : CFramework.MonoSingleton<MovieManager>
         CFramework.CDebug.LOG("playMovie" + url);
         videoPlane = CFramework.MonoSingleton<GameObjectManager>.Instance().videoPlane;
         // Added once: the handler from an earlier call is taken off first.
-        mpc.OnReady -= onReadState;
-        mpc.OnReady += onReadState;
+        mpc.OnReady -= onReadyState;
+        mpc.OnReady += onReadyState;
         // Saves the surface's picture before loading so stopMovie can put it back. stopMovie
         // relies on playMovie having run first, since it uses this texture and videoPlane.
         texture = videoPlane.GetComponent<MeshRenderer>().material.mainTexture;
@@ -48,7 +48,7 @@ public class MovieManager : CFramework.MonoSingleton<MovieManager>
     /// <summary>
     /// 视频是否加载成功
     /// </summary>
-    private void onReadState()
+    private void onReadyState()
     {
         // The plane stays hidden until the player reports ready; only then is the scan manager
         // notified.

@@ -69,20 +69,20 @@ public class NewChangeNickPanel : MonoBehaviour {
             return;
         }
 
-        CFramework.Singleton<YXNet>.Instance().ResetNickName(nickStr, delegate (BaseModel respose)
+        CFramework.Singleton<YXNet>.Instance().ResetNickName(nickStr, delegate (BaseModel response)
         {
-            if (respose.result == 1)
+            if (response.result == 1)
             {
                 // The local nickname is updated only on server result 1; this version does not
                 // refresh the parent display.
                 YXConfigurationManager.Nick = nickStr;
-                print(respose.message);
+                print(response.message);
                 ShowHintGo(2, "保存成功");
             }
             else
             {
-                print(respose.message);
-                ShowHintGo(2, respose.message);
+                print(response.message);
+                ShowHintGo(2, response.message);
             }
 
         });

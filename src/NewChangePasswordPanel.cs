@@ -62,10 +62,10 @@ public class NewChangePasswordPanel : MonoBehaviour
 		{
 			timer+=Time.deltaTime;
 			// Whole seconds left, truncated: at timer 0.4 this shows 60, and at 59.2 it shows 1.
-			int temp=60-(int)timer;
+			int countDown=60-(int)timer;
 			// At 60 seconds the countdown stops, the button is enabled again and saving is blocked
 			// until a new code is requested.
-			if(temp<=0)
+			if(countDown<=0)
 			{
 				isClickGetVerificationCodeBtn=false;
 				// The button and the label are read from the same object, so it must carry both a
@@ -77,7 +77,7 @@ public class NewChangePasswordPanel : MonoBehaviour
 			}
 			else
 			{
-				getVericationCodeBtn.GetComponent<Text>().text="("+temp+"秒)重新获取";
+				getVericationCodeBtn.GetComponent<Text>().text="("+countDown+"秒)重新获取";
 			}
 		}
 	}

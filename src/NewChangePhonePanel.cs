@@ -49,8 +49,8 @@ public class NewChangePhonePanel : MonoBehaviour
 		if(isClickGetVerificationCodeBtn)
 		{
 			timer+=Time.deltaTime;
-			int temp=60-(int)timer;
-			if(temp<=0)
+			int countDown=60-(int)timer;
+			if(countDown<=0)
 			{
 				isClickGetVerificationCodeBtn=false;
 				timeOver=true;
@@ -60,7 +60,7 @@ public class NewChangePhonePanel : MonoBehaviour
 			}	
 			else
 			{
-				getVerificationBtn.GetComponent<Text>().text="("+temp+"秒)获取验证码";
+				getVerificationBtn.GetComponent<Text>().text="("+countDown+"秒)获取验证码";
 			}
 		}
 	}

@@ -47,7 +47,7 @@ public class NewLogInScript : MonoBehaviour {
     private bool forPasswordText = false;
 
     private GameObject goGoldBgImage;
-    private bool temp = false;
+    private bool goldHidden = false;
     private float timer = 0.0f;
     private bool closeAnima = false;
     private float closeTime = 0.0f;
@@ -131,7 +131,7 @@ public class NewLogInScript : MonoBehaviour {
             timer += Time.deltaTime;
             if (timer > 0.3f)
             {
-                temp = !temp;
+                goldHidden = !goldHidden;
                 timer = 0.0f;
             }
         }
@@ -141,11 +141,11 @@ public class NewLogInScript : MonoBehaviour {
         }
 
         //播放动画
-        if (temp)
+        if (goldHidden)
         {
             goGoldBgImage.transform.localScale = Vector3.zero;
         }
-        else if (!temp)
+        else if (!goldHidden)
         {
             goGoldBgImage.transform.localScale = Vector3.one;
         }

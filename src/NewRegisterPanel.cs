@@ -301,16 +301,16 @@ public class NewRegisterPanel : MonoBehaviour
         }
         else if (imageIndex == 1)
         {
-            int widht = hintImages[1].texture.width;
+            int width = hintImages[1].texture.width;
             int height = hintImages[1].texture.height;
-            (hintImage.GetComponent<Transform>() as RectTransform).sizeDelta = new Vector2(widht, height);
+            (hintImage.GetComponent<Transform>() as RectTransform).sizeDelta = new Vector2(width, height);
             hintImage.GetComponent<Image>().sprite = hintImages[1];
         }
         else if (imageIndex == 2)
         {
-            int widht = hintImages[2].texture.width;
+            int width = hintImages[2].texture.width;
             int height = hintImages[2].texture.height;
-            (hintImage.GetComponent<Transform>() as RectTransform).sizeDelta = new Vector2(widht, height);
+            (hintImage.GetComponent<Transform>() as RectTransform).sizeDelta = new Vector2(width, height);
             hintImage.GetComponent<Image>().sprite = hintImages[2];
         }
         hintText.text = str;

@@ -8,7 +8,7 @@ using Vuforia;
 public class PassWordInputField : MonoBehaviour {
 	private GameObject placeholder;
 	private bool clickInputField = false;
-	private int temp = 0;
+	private bool textSeen = false;
 
 	void Start()
 	{
@@ -17,17 +17,17 @@ public class PassWordInputField : MonoBehaviour {
 	void Update () 
 	{
 		//用于上墙时关闭云识别（PC版扫描直接开启关闭会出ARCamera错误）
-		// temp marks text already seen (or left by an ended edit), so the flag is set once when text
-		// appears, not again after editing ends; an emptied field is seen afresh.
-		if(placeholder.GetComponent<Text> ().enabled == false && temp == 0)
+		// textSeen marks text already seen (or left by an ended edit), so the flag is set once when
+		// text appears, not again after editing ends; an emptied field is seen afresh.
+		if(placeholder.GetComponent<Text> ().enabled == false && !textSeen)
 		{
 			print("dianjile");
 			clickInputField = true;
-			temp = 1;
+			textSeen = true;
 		}
 		else if(placeholder.GetComponent<Text> ().enabled)
 		{
-			temp = 0;
+			textSeen = false;
 		}
 		if (clickInputField) 
 		{
@@ -43,7 +43,7 @@ public class PassWordInputField : MonoBehaviour {
 	{
 		print ("on end edit");
 		clickInputField = false;
-		temp = 1;
+		textSeen = true;
 	}
 
 

@@ -283,25 +283,25 @@ public class pendantUIControl :BaseUIControl
 
             GameObject item = AddItem(pair.Value);
 
-            PendantModel tmp = pair.Value;
+            PendantModel pendant = pair.Value;
 
             if(pendantCache == null || pendantCache.Length == 0 || !pendantCache[2].Equals(pair.Value.pendantPreview))
             {
-                MonoSingleton<ImageUtils>.Instance().downloadImage(tmp.pendantPreview, imagePath + "/" + tmp.id, delegate (Texture2D texture) {
+                MonoSingleton<ImageUtils>.Instance().downloadImage(pendant.pendantPreview, imagePath + "/" + pendant.id, delegate (Texture2D texture) {
                     if(null == item)
                     {
                         return;
                     }
 
-                    string str = tmp.id + "\t" + tmp.pendantVersion + "\t" + tmp.pendantPreview + "\t" + tmp.pendantAssetbundle
-                    + "\t" + tmp.pendantSize + "\t" + tmp.pendantType + "\t" + tmp.pendantAngle + "\t" + tmp.id + "\t" + tmp.pendantAbName
-                    + "\t" + tmp.themeName + "\t" + "null";
+                    string str = pendant.id + "\t" + pendant.pendantVersion + "\t" + pendant.pendantPreview + "\t" + pendant.pendantAssetbundle
+                    + "\t" + pendant.pendantSize + "\t" + pendant.pendantType + "\t" + pendant.pendantAngle + "\t" + pendant.id + "\t" + pendant.pendantAbName
+                    + "\t" + pendant.themeName + "\t" + "null";
 
                     Sprite s = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0f, 0f));
                     item.transform.Find("Image").GetComponent<Image>().sprite = s;
 
                     //写挂件配置
-                    Singleton<TxtUtils>.Instance().writeLine(filepath + "/" + FILENAME, tmp.id, str, "id\tversion\timageurl\tabUrl\tsize\ttype\tangle\timagePath\tabName\tthemeName\tabPath");	
+                    Singleton<TxtUtils>.Instance().writeLine(filepath + "/" + FILENAME, pendant.id, str, "id\tversion\timageurl\tabUrl\tsize\ttype\tangle\timagePath\tabName\tthemeName\tabPath");	
                 });
             }
             else
@@ -430,7 +430,7 @@ public class pendantUIControl :BaseUIControl
     		{
     			Image progress = go.transform.Find("progress").GetComponent<Image>();
     			
-    			AssetBundleInstance assetBundelItem = Singleton<AssetBundleFactory>.Instance().CreateInstance(assetBundlePath + "/" + pendant.id + ".assetbundle", pendant.pendantAssetbundle, delegate(AssetBundle asset) {
+    			AssetBundleInstance assetBundleItem = Singleton<AssetBundleFactory>.Instance().CreateInstance(assetBundlePath + "/" + pendant.id + ".assetbundle", pendant.pendantAssetbundle, delegate(AssetBundle asset) {
     				if(null == go)
     				{
     					return;
@@ -453,14 +453,14 @@ public class pendantUIControl :BaseUIControl
                     model.transform.parent = modelRoot.transform;
                     model.transform.localPosition = new Vector3(0, 0, 7);
                     
-                    string[] tmpStrs = pendant.pendantAngle.Split(',');
-                    if(tmpStrs.Length == 1)
+                    string[] angles = pendant.pendantAngle.Split(',');
+                    if(angles.Length == 1)
                     {
                         model.transform.localEulerAngles = new Vector3(0, 180, 0);
                     }
                     else 
                     {
-                        model.transform.localEulerAngles = new Vector3(Convert.ToInt32(tmpStrs[0]), Convert.ToInt32(tmpStrs[1]), Convert.ToInt32(tmpStrs[2]));
+                        model.transform.localEulerAngles = new Vector3(Convert.ToInt32(angles[0]), Convert.ToInt32(angles[1]), Convert.ToInt32(angles[2]));
                     }
                     
                     if(null == model.GetComponent<BoxCollider>())
@@ -481,12 +481,12 @@ public class pendantUIControl :BaseUIControl
                     }
     				progress.fillAmount = 1 - progressTemp;
     			});
-    			assetBundelItem.LoadAssetBundle();
+    			assetBundleItem.LoadAssetBundle();
     		}
     		else if(!pendantCache[3].Equals(pendant.pendantAssetbundle))
     		{
     			Image progress = go.transform.Find("progress").GetComponent<Image>();
-    			AssetBundleInstance assetBundelItem = Singleton<AssetBundleFactory>.Instance().CreateInstance(assetBundlePath + "/" + pendant.id + ".assetbundle", pendant.pendantAssetbundle, delegate(AssetBundle asset) {
+    			AssetBundleInstance assetBundleItem = Singleton<AssetBundleFactory>.Instance().CreateInstance(assetBundlePath + "/" + pendant.id + ".assetbundle", pendant.pendantAssetbundle, delegate(AssetBundle asset) {
 
     				if(null == go)
                     {
@@ -510,14 +510,14 @@ public class pendantUIControl :BaseUIControl
                     model.transform.parent = modelRoot.transform;
                     model.transform.localPosition = new Vector3(0, 0, 7);
                     
-                    string[] tmpStrs = pendant.pendantAngle.Split(',');
-                    if(tmpStrs.Length == 1)
+                    string[] angles = pendant.pendantAngle.Split(',');
+                    if(angles.Length == 1)
                     {
                         model.transform.localEulerAngles = new Vector3(0, 180, 0);
                     }
                     else 
                     {
-                        model.transform.localEulerAngles = new Vector3(Convert.ToInt32(tmpStrs[0]), Convert.ToInt32(tmpStrs[1]), Convert.ToInt32(tmpStrs[2]));
+                        model.transform.localEulerAngles = new Vector3(Convert.ToInt32(angles[0]), Convert.ToInt32(angles[1]), Convert.ToInt32(angles[2]));
                     }
                     
                     if(null == model.GetComponent<BoxCollider>())
@@ -541,11 +541,11 @@ public class pendantUIControl :BaseUIControl
     				progress.fillAmount = 1 - progressTemp;
     			});
     			
-    			assetBundelItem.LoadAssetBundle();			
+    			assetBundleItem.LoadAssetBundle();			
     		}
     		else
     		{
-				AssetBundleInstance assetBundelItem = Singleton<AssetBundleFactory>.Instance().CreateInstance(assetBundlePath + "/" + pendantCache[10], string.Empty, delegate(AssetBundle asset) {
+				AssetBundleInstance assetBundleItem = Singleton<AssetBundleFactory>.Instance().CreateInstance(assetBundlePath + "/" + pendantCache[10], string.Empty, delegate(AssetBundle asset) {
                     clearChild(modelRoot.transform);
                     
                     string[] assetName = asset.GetAllAssetNames();
@@ -561,14 +561,14 @@ public class pendantUIControl :BaseUIControl
                     model.transform.parent = modelRoot.transform;
                     model.transform.localPosition = new Vector3(0, 0, 7);
                     
-                    string[] tmpStrs = pendant.pendantAngle.Split(',');
-                    if(tmpStrs.Length == 1)
+                    string[] angles = pendant.pendantAngle.Split(',');
+                    if(angles.Length == 1)
                     {
                         model.transform.localEulerAngles = new Vector3(0, 180, 0);
                     }
                     else 
                     {
-                        model.transform.localEulerAngles = new Vector3(Convert.ToInt32(tmpStrs[0]), Convert.ToInt32(tmpStrs[1]), Convert.ToInt32(tmpStrs[2]));
+                        model.transform.localEulerAngles = new Vector3(Convert.ToInt32(angles[0]), Convert.ToInt32(angles[1]), Convert.ToInt32(angles[2]));
                     }
                     
                     if(null == model.GetComponent<BoxCollider>())
@@ -578,7 +578,7 @@ public class pendantUIControl :BaseUIControl
 								
 				}, null);
 				
-				assetBundelItem.LoadLocalAssetBundle();
+				assetBundleItem.LoadLocalAssetBundle();
 			}
             currentPendantName = name;
         }

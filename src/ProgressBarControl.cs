@@ -41,14 +41,14 @@ public class ProgressBarControl : BaseUIControl {
             
             // Only the first model under modelRoot is searched for an AudioSource to play with the
             // recording.
-            AudioSource aScource = modelRoot.transform.GetChild(0)
+            AudioSource audioSource = modelRoot.transform.GetChild(0)
                 .GetComponentInChildren<AudioSource>();
 
-            if (null != aScource)
+            if (null != audioSource)
             {
-                aScource.Play();
+                audioSource.Play();
             }
-			if(null == aScource || null == aScource.clip){
+			if(null == audioSource || null == audioSource.clip){
 				Debug.Log( "music clip is null!!!");
 			}else{
 				Debug.Log( "music clip is not null!!!");

@@ -15,7 +15,7 @@ public class RecordButton : MonoBehaviour
     private float timer;//计时器
     private bool startRec = false;//开始录制的标志
     public Sprite[] atlas;//演示用于替换录制按钮的图片
-    private bool temp = false;
+    private bool recordOn = false;
 
     void Awake ()
     {
@@ -47,7 +47,7 @@ public class RecordButton : MonoBehaviour
                 loadingImg.GetComponent<Image> ().fillAmount = 1;
                 Everyplay.StopRecording();
 
-                temp = false;
+                recordOn = false;
                 GetComponent<Image> ().sprite = atlas [0];
                 startRec = false;
 
@@ -59,10 +59,10 @@ public class RecordButton : MonoBehaviour
 
     public void ClickRecordBtn ()
     {
-        // temp flips on each click: true starts recording and false stops it and resets the UI.
-        temp = !temp;
+        // recordOn flips on each click: true starts recording and false stops it and resets the UI.
+        recordOn = !recordOn;
 
-        if (temp) {
+        if (recordOn) {
             Everyplay.StartRecording ();
             //切换界面上红色球体变蓝色球体
             this.GetComponent<Image> ().sprite = atlas [1];

@@ -54,14 +54,14 @@ public class RedBallButton : MonoBehaviour
 				// The state set here is read back by YXUnityAPIHandler.CloseWeb to restore
 				// playback after the web view closes.
 				LogIn._instance.logInVideoState = LogInVideoState.LogInSticking;
-				hideButton(false);
+				showButton(false);
 			}
 
 			if(LeaveCardManager._instance.showVideoWay == ShowVideoWay.LeaveCard)
 			{
 				print("iiiiihadLogIn == 1    LeaveCard ");
 				LogIn._instance.logInVideoState = LogInVideoState.LogInLeaveCard;
-				hideButton(false);
+				showButton(false);
 			}
 
 			// Sends whatever HongBaoJson was last received; it stays at its default if no
@@ -86,12 +86,11 @@ public class RedBallButton : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Despite the name, true shows the button and false hides it; hiding scales it to zero and
-	/// blocks clicks.
+	/// Hiding scales the button to zero and blocks clicks.
 	/// </summary>
-	public void hideButton(bool b)
+	public void showButton(bool show)
 	{
-		if(b)
+		if(show)
 		{
 			RButton.transform.localScale = new Vector3(1f,1f,1f);
 			RButton.interactable = true;

@@ -276,7 +276,7 @@ public class ServerPostManager : MonoBehaviour
         canPush = false;
         StopCoroutine("WaitSendSuccessful");
         #region
-        Hashtable daatJson = new Hashtable();
+        Hashtable dataJson = new Hashtable();
         // The url key is read only when there are more than two entries; a sparse reply sends the
         // H5 page just the hongbao block.
         if (lbsInfoDic.Count>2)
@@ -284,7 +284,7 @@ public class ServerPostManager : MonoBehaviour
             string url = string.Empty;
             if (lbsInfoDic.TryGetValue("url",out url))
             {
-                daatJson.Add("url", url);
+                dataJson.Add("url", url);
             }
         }
 
@@ -292,9 +292,9 @@ public class ServerPostManager : MonoBehaviour
         // pid 0 and req -1 go unchanged to the native H5 page.
         subHashtable.Add("pid", 0);
         subHashtable.Add("req", -1);
-        daatJson.Add("hongbao", subHashtable);
+        dataJson.Add("hongbao", subHashtable);
         
-        string jsonString = JSON.JsonEncode(daatJson);
+        string jsonString = JSON.JsonEncode(dataJson);
         CFramework.CSingleton<CALMEZONativelyInteractManager>.Instance().ShowH5(jsonString);
         #endregion
     }

@@ -69,7 +69,7 @@ public class ShowCAPTimeBtn : MonoBehaviour {
 					ContentManager._instance.StopCoroutine("waitShowRedButton");
 					LoadingPanel._instance.showRedBallCoroutine = false;
 				}
-				RedBallButton._instance.hideButton(false);
+				RedBallButton._instance.showButton(false);
 				
 				// Builds {"name":"Reco","body":{}} for the native bridge, the same message as the
 				// tap path below.
@@ -106,7 +106,7 @@ public class ShowCAPTimeBtn : MonoBehaviour {
 			LoadingPanel._instance.showRedBallCoroutine = false;
 		}
 		
-		RedBallButton._instance.hideButton(false);
+		RedBallButton._instance.showButton(false);
 		
 		string jsonString = string.Empty;
 		Hashtable noteJson = new Hashtable();
@@ -143,7 +143,7 @@ public class ShowCAPTimeBtn : MonoBehaviour {
 			ContentManager._instance.StopCoroutine("waitShowRedButton");
 			LoadingPanel._instance.showRedBallCoroutine = false;
 		}
-		RedBallButton._instance.hideButton (false);
+		RedBallButton._instance.showButton(false);
 
 		ScanCAP._instance.clickCAPBtn = false;
 		NormalCAP._instance.clickCAPBtn = false;

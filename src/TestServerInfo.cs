@@ -30,7 +30,7 @@ public class TestServerInfo : MonoBehaviour {
 	WWWForm TestWWWForm()
 	{
 		//测试的字符串
-		string tempStr = "{\n  " +
+		string testJson = "{\n  " +
 			"\"sign\" : \"YOUR_SIGN\",\n  " +
 			"\"os\" : "+1 +",\n " +
 			" \"did\" : \"YOUR_DEVICE_ID\",\n  " +
@@ -42,7 +42,7 @@ public class TestServerInfo : MonoBehaviour {
 		
 		// This fresh table is discarded; the decode result replaces it.
 		Hashtable parameterDic = new Hashtable ();
-		parameterDic = (Hashtable)JSON.JsonDecode (tempStr);
+		parameterDic = (Hashtable)JSON.JsonDecode (testJson);
 		Debug.Log ("111parameterDic" + parameterDic);
 
 		WWWForm form = new WWWForm ();

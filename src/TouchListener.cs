@@ -15,7 +15,7 @@ public class TouchListener : MonoBehaviour {
     private float old_y;
 
     //屏幕宽高比
-    private float scale;
+    private float aspect;
 
     //本次相比于上一次的放大倍数
     private float old_distance;
@@ -35,7 +35,7 @@ public class TouchListener : MonoBehaviour {
         m_Camera = Camera.main;
         // Width over height, e.g. 1080/1920 = 0.5625; it is read once, so later size changes are
         // not picked up.
-        scale = 1.0f * Screen.width / Screen.height;
+        aspect = 1.0f * Screen.width / Screen.height;
     }
 
     // Update is called once per frame
@@ -146,10 +146,10 @@ public class TouchListener : MonoBehaviour {
         {
             if (Input.GetTouch(0).phase == TouchPhase.Moved && canMove)
             {
-                // Pixel deltas are scaled to local units: a full-width swipe moves scale × 8
+                // Pixel deltas are scaled to local units: a full-width swipe moves aspect × 8
                 // units; the y term also multiplies by 16/9.
-                float dX = scale * (new_x - old_x) / Screen.width * 8;
-                float dY = scale * (new_y - old_y) / Screen.height * 8 * 16 / 9;
+                float dX = aspect * (new_x - old_x) / Screen.width * 8;
+                float dY = aspect * (new_y - old_y) / Screen.height * 8 * 16 / 9;
                 old_local_x += dX;
                 old_local_y += dY;
                 // z is always set to 7, whatever the object's depth was before.
@@ -166,8 +166,7 @@ public class TouchListener : MonoBehaviour {
             {
                 return;
             }
-            // This local value hides the aspect-ratio field. Distance 300 after 200 gives a factor
-            // of 1.5 for this frame.
+            // Distance 300 after 200 gives a factor of 1.5 for this frame.
             float scale = new_distance / old_distance;
             CDebug.LOG("Scale is: " + scale);
             CDebug.LOG("new_distance is: " + new_distance + ",old_distance is: " + old_distance);

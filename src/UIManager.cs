@@ -36,10 +36,10 @@ public class UIManager : MonoBehaviour {
     public ShowVideoWay showVideoWay;
 
     /// <summary>
-    /// temp records which layout was last applied (0 browse, 1 video), so each switch runs once per
+    /// closeBtnShown records whether the video layout was applied last, so each switch runs once per
     /// transition and not every frame.
     /// </summary>
-    int temp = 0;
+    bool closeBtnShown = false;
 
     private void Awake()
     {
@@ -66,18 +66,18 @@ public class UIManager : MonoBehaviour {
             //扫描成功播放视频后让返回键变为退出键
             if (ServerPostManager._instance.scanProgress == ScanProgress.ScanSucessful && ContentManager._instance.isVideo == true)//进入正在扫描
             {
-                if (temp == 0)
+                if (!closeBtnShown)
                 {
-                    temp = 1;
+                    closeBtnShown = true;
                     ShowCloseBtn();
                 }
             }
 
             else if (ServerPostManager._instance.scanProgress != ScanProgress.ScanSucessful && HintPanel._instance.hadClick == true)//进入正在播放
             {
-                if (temp == 1)
+                if (closeBtnShown)
                 {
-                    temp = 0;
+                    closeBtnShown = false;
                     ShowBackBtn();
                 }
             }

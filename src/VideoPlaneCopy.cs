@@ -20,7 +20,7 @@ public class VideoPlaneCopy : MonoBehaviour {
 
     public GameObject particlePretab;
 
-    bool temp;
+    bool pressed;
 
     Vector3 touchPos;
 
@@ -32,10 +32,10 @@ public class VideoPlaneCopy : MonoBehaviour {
     void Update()
     {
         //还是需要点击屏幕操作
-        // temp holds while the screen is pressed, at touchPos.
-        temp = Input.GetMouseButton(0);
+        // pressed holds while the screen is pressed, at touchPos.
+        pressed = Input.GetMouseButton(0);
         touchPos = Input.mousePosition;
-        if (temp)
+        if (pressed)
         {
             // Find runs on every frame with a touch, and the camera path must exist.
             Ray ray = GameObject.Find("ARCamera/Camera").GetComponent<Camera>().ScreenPointToRay(touchPos);

@@ -84,23 +84,23 @@ public class YXNet : Singleton<YXNet>
             int result = System.Convert.ToInt32(dict["result"]);
             if (result == 1)
             {
-                Dictionary<string, object> dict1 = dict["body"] as Dictionary<string, object>;
-                List<object> list = (List<object>)dict1["list"];
-                List<YXThemelistModel> yxthemelist = new List<YXThemelistModel>();
+                Dictionary<string, object> body = dict["body"] as Dictionary<string, object>;
+                List<object> list = (List<object>)body["list"];
+                List<YXThemelistModel> themeList = new List<YXThemelistModel>();
                 for (int i = 0; i < list.Count; i++)
                 {
                     UnityEngine.Debug.Log("aaaaaaaaaaaaaaaaa");
-                    Dictionary<string, object> dt = (Dictionary<string, object>)list[i];
-                    YXThemelistModel yx=dt.ConvertDic<YXThemelistModel>();
-                    yxthemelist.Add(yx);
+                    Dictionary<string, object> item = (Dictionary<string, object>)list[i];
+                    YXThemelistModel theme=item.ConvertDic<YXThemelistModel>();
+                    themeList.Add(theme);
                 }
                 
-                for(int j=0;j<yxthemelist.Count;j++)
+                for(int j=0;j<themeList.Count;j++)
                 {
                     UnityEngine.Debug.Log("ttttttttttttttttttttt");
-                    YXThemelistModel yx1=yxthemelist[j];
+                    YXThemelistModel theme=themeList[j];
 
-                    UnityEngine.Debug.Log(yx1.cotent+"000 "+yx1.pic_url+yx1.theme_url);
+                    UnityEngine.Debug.Log(theme.cotent+"000 "+theme.pic_url+theme.theme_url);
                 }
             }
             else
@@ -443,18 +443,18 @@ public class YXNet : Singleton<YXNet>
             {
                 case 1:
                     {
-                        Dictionary<string, object> dict1 = dict["body"] as Dictionary<string, object>;
-                        List<object> list = (List<object>)dict1["list"];
-                        List<YXArLbsModel> yxARLbsModel = new List<YXArLbsModel>();
+                        Dictionary<string, object> body = dict["body"] as Dictionary<string, object>;
+                        List<object> list = (List<object>)body["list"];
+                        List<YXArLbsModel> lbsList = new List<YXArLbsModel>();
                         for (int i = 0; i < list.Count; i++)
                         {
-                            Dictionary<string, object> dt = (Dictionary<string, object>)list[i];
-                            YXArLbsModel yx = dt.ConvertDic<YXArLbsModel>();
-                            yxARLbsModel.Add(yx);
+                            Dictionary<string, object> item = (Dictionary<string, object>)list[i];
+                            YXArLbsModel lbs = item.ConvertDic<YXArLbsModel>();
+                            lbsList.Add(lbs);
                         }
                         if (YXResponse != null)
                         {
-                            YXResponse(yxARLbsModel);
+                            YXResponse(lbsList);
                         }
                     }
                     break;
@@ -488,9 +488,9 @@ public class YXNet : Singleton<YXNet>
             switch (result)
             {
                 case 1:
-                    Dictionary<string, object> dict1 = dict["body"] as Dictionary<string, object>;
-                    string anserString = (string)dict1["validate"];
-                    YXResponse(anserString.Equals("true"));
+                    Dictionary<string, object> body = dict["body"] as Dictionary<string, object>;
+                    string answerString = (string)body["validate"];
+                    YXResponse(answerString.Equals("true"));
                     break;
                 default:
                     Debug.Log("CALMEZO_Post_Get_Permission_请求失败~");
@@ -588,8 +588,8 @@ public class YXNet : Singleton<YXNet>
             switch (result)
             {
                 case 1:
-                    Dictionary<string, object> dt = dict["body"] as Dictionary<string, object>;
-                    YXResponse(dt);
+                    Dictionary<string, object> body = dict["body"] as Dictionary<string, object>;
+                    YXResponse(body);
                     break;
                 default:
                     Debug.Log("CALMEZO_Post_Get_Gold_请求失败~");

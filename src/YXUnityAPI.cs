@@ -11,13 +11,13 @@ public class YXUnityAPI : MonoBehaviour
 	{
 	}
 		
-	public void NStartUnity(string scenseNum)
+	public void NStartUnity(string sceneNum)
 	{
-		Debug.Log ("start cccccccccccc " + scenseNum);
+		Debug.Log ("start cccccccccccc " + sceneNum);
 
 		// int.Parse throws on a non-numeric or empty string, so the native host must send plain
 		// digits; values other than 1 and 2 do nothing.
-		int num = int.Parse(scenseNum);
+		int num = int.Parse(sceneNum);
 		Debug.Log ("start ddddddddddddddddd " + num);
 
 		switch (num)
@@ -56,35 +56,35 @@ public class YXUnityAPI : MonoBehaviour
 		Debug.Log ("OKOKOK~ NDismissAVNDismissAV" + parm);
 		// JsonUtility leaves fields at their defaults when keys are missing, so an unknown name
 		// falls through every branch and nothing happens.
-		CALMEZONativeBaseModel yxmjnpb = JsonUtility.FromJson<CALMEZONativeBaseModel>(parm);
-		Debug.Log ("CALMEZONativeModelname _" + yxmjnpb.name);
-		if (yxmjnpb.name == "Camera") 
+		CALMEZONativeBaseModel nativeModel = JsonUtility.FromJson<CALMEZONativeBaseModel>(parm);
+		Debug.Log ("CALMEZONativeModelname _" + nativeModel.name);
+		if (nativeModel.name == "Camera") 
 		{
 			UnityEngine.SceneManagement.SceneManager.LoadScene("CALMEZO");			
 		} 
-		else if (yxmjnpb.name == "Photo") 
+		else if (nativeModel.name == "Photo") 
 		{
 			UnityEngine.SceneManagement.SceneManager.LoadScene("CALMEZO");			
 		}
-		else if (yxmjnpb.name == "StartVideo") 
+		else if (nativeModel.name == "StartVideo") 
 		{
 			print ("OKOKOK~ NDismissAVNDismissAV11111111111111");
 			UIManager._instance.CloseFatherBtnClick (ShowVideoWay.LeaveCard);
 			print ("OKOKOK~ NDismissAVNDismissAV11111111111111");
 		}
-		else if (yxmjnpb.name == "LogView") 
+		else if (nativeModel.name == "LogView") 
 		{
-			Debug.Log ("asdasdas +  _  " + yxmjnpb.body.lastView + "  " + yxmjnpb.body.lastView.GetType ());
+			Debug.Log ("asdasdas +  _  " + nativeModel.body.lastView + "  " + nativeModel.body.lastView.GetType ());
 			// Reading body.lastView assumes the LogView message always carries a body object.
-			if (yxmjnpb.body.lastView == "hongbao") 
+			if (nativeModel.body.lastView == "hongbao") 
 			{
 				CFramework.CMonoSingleton<YXUnityAPIHandler>.Instance().CloseWeb();
 			} 
-		    else if (yxmjnpb.body.lastView == "Photo")
+		    else if (nativeModel.body.lastView == "Photo")
 			{
 				UnityEngine.SceneManagement.SceneManager.LoadScene("CALMEZO");			
 			}
-			else if (yxmjnpb.body.lastView == "Camera")
+			else if (nativeModel.body.lastView == "Camera")
 			{
 				print ("rrrrrrrr xxxxxxxdevuser ");
 				UnityEngine.SceneManagement.SceneManager.LoadScene("CALMEZO");			
@@ -93,9 +93,9 @@ public class YXUnityAPI : MonoBehaviour
 		}	
 	}
 
-	public void CloseSecret(string temp) 
+	public void CloseSecret(string json) 
 	{
-		SecretModel sm = JsonUtility.FromJson<SecretModel>(temp);
+		SecretModel sm = JsonUtility.FromJson<SecretModel>(json);
 		// A missing secret key leaves the label unchanged; any type other than "True" or "False"
 		// keeps the previous secretTrue value.
 		if (sm.secret != null)

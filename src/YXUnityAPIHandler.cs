@@ -4,7 +4,7 @@ using Vuforia;
 
 public class YXUnityAPIHandler:CFramework.CMonoSingleton<YXUnityAPIHandler> 
 {
-	#region process NStartUnity(string scenseNum with 1 or 2)
+	#region process NStartUnity(string sceneNum with 1 or 2)
 	public CloudRecoBehaviour cloudRecoBehaviourScript;
 
 	/// <summary>
