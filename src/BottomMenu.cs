@@ -19,7 +19,7 @@ public class BottomMenu : MonoBehaviour {
 	void Awake () 
 	{
 		_instance = this;
-		gameObject.GetComponent<RectTransform> ().localScale = new Vector3 (0f, 0f, 0f);;
+		gameObject.GetComponent<RectTransform> ().localScale = Vector3.zero;
 	}
 	// Use this for initialization
 	void Start () 
@@ -37,11 +37,11 @@ public class BottomMenu : MonoBehaviour {
 	}
 	public void ShowBottomMenu()
 	{
-		gameObject.GetComponent<RectTransform> ().localScale = new Vector3 (1f, 1f, 1f);;
+		gameObject.GetComponent<RectTransform> ().localScale = Vector3.one;
 	}
 	public void HideBottomMenu()
 	{
-		gameObject.GetComponent<RectTransform> ().localScale = new Vector3 (0f, 0f, 0f);;
+		gameObject.GetComponent<RectTransform> ().localScale = Vector3.zero;
 	}
 	/// <summary>
 	/// Each tab first ends a running NormalCAP recording so no clip keeps recording past the

@@ -50,8 +50,7 @@ public class CALMEZONativelyInteract : CSingleton<CALMEZONativelyInteract>
 
         Debug.Log ("YX_LOG_GetCommonParam : " + result);
 
-        Hashtable hash = (Hashtable)JSON.JsonDecode (result);
-        return hash;
+        return (Hashtable)JSON.JsonDecode (result);
 	}
 
 	public void ShowH5 (string response)

@@ -56,8 +56,7 @@ public class CALMEZONativelyInteractManager : CSingleton<CALMEZONativelyInteract
     // / </summary>
     public int IsLogIn()
     {
-        int result = CSingleton<CALMEZONativelyInteract>.Instance().IsLogIn();
-        return result;
+        return CSingleton<CALMEZONativelyInteract>.Instance().IsLogIn();
     }
 
     // / <summary>
@@ -68,7 +67,6 @@ public class CALMEZONativelyInteractManager : CSingleton<CALMEZONativelyInteract
     // / </summary>
     public string GetLonLat()
     {
-        string result = CSingleton<CALMEZONativelyInteract>.Instance().GetLonLat();
-        return result;
+        return CSingleton<CALMEZONativelyInteract>.Instance().GetLonLat();
     }
 }

@@ -44,7 +44,6 @@ public class CALMEZOProductModel {
 			// Video size is split on an underscore, image size on a pipe, for example "1280_720"
 			// gives VW 1280 and VH 720.
 			if (null != productM.videoWH) {
-				productM.videoWH = (string)productM.body["videoWH"];
 				string[] videoWHArr = productM.videoWH.Split('_');
 				string firstWH = videoWHArr[0];
 				string secondWH = videoWHArr[1];

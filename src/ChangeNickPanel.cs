@@ -59,7 +59,7 @@ public class ChangeNickPanel : MonoBehaviour
     private void Start()
     {
         // Starts the field with the placeholder text, which holds the current nickname shown.
-        nickInputField.text = nickInputField.placeholder.GetComponent<Text>().text.ToString();
+        nickInputField.text = nickInputField.placeholder.GetComponent<Text>().text;
     }
 
     //点击界面上的 “xxx返回按钮” ，关闭该界面
@@ -81,7 +81,7 @@ public class ChangeNickPanel : MonoBehaviour
     //点击确认修改按钮
     public void OnClickSureBtn()
     {
-        string nickStr = nickInputField.text.ToString();
+        string nickStr = nickInputField.text;
 
         //昵称输入框 格式验证
         if (VerifyStr(1, nickStr, "昵称不能为空") != string.Empty)
@@ -118,13 +118,11 @@ public class ChangeNickPanel : MonoBehaviour
     //限制输入框输入
     public string VerifyStr(int num, string input, string outstring)
     {
-        int leng = input.Length;
-        if (leng < num)
+        if (input.Length < num)
         {
             return outstring;
         }
-        string strTemp = string.Empty;
-        return strTemp;
+        return string.Empty;
     }
     
     //异常提示隐藏

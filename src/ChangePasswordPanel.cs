@@ -133,8 +133,8 @@ public class ChangePasswordPanel : MonoBehaviour
     public void OnClickSureBtn()
     {
         string phoneStr = YXConfigurationManager.Phone;
-        string verificationStr = verificationInputField.text.ToString();
-        string passwordStr = passwordInputField.text.ToString();
+        string verificationStr = verificationInputField.text;
+        string passwordStr = passwordInputField.text;
 
         //验证码输入框 格式验证
         if (VerifyStr(4, verificationStr, "验证码不能少于4位") != string.Empty)
@@ -182,13 +182,11 @@ public class ChangePasswordPanel : MonoBehaviour
     //限制输入框输入
     public string VerifyStr(int num, string input, string outstring)
     {
-        int leng = input.Length;
-        if (leng < num)
+        if (input.Length < num)
         {
             return outstring;
         }
-        string strTemp = string.Empty;
-        return strTemp;
+        return string.Empty;
     }
 
     //异常提示隐藏

@@ -100,7 +100,7 @@ public class ChangePhonePanel : MonoBehaviour
     public void OnClickGetVerificationCodeBtn()
     {
         // The code is requested for the newly typed number, not the stored one.
-        string phoneStr = newPhoneNumInputField.text.ToString();
+        string phoneStr = newPhoneNumInputField.text;
 
         //手机号码输入框 格式验证
         if (VerifyStr(11, phoneStr, "手机号码不能少于11位") != string.Empty)
@@ -138,8 +138,8 @@ public class ChangePhonePanel : MonoBehaviour
     //点击确认按钮
     public void OnClickSureBtn()
     {
-        string phoneStr = newPhoneNumInputField.text.ToString();
-        string verificationStr = verificationInputField.text.ToString();
+        string phoneStr = newPhoneNumInputField.text;
+        string verificationStr = verificationInputField.text;
 
         //手机号码输入框 格式验证
         if (VerifyStr(11, phoneStr, "手机号码不能少于11位") != string.Empty)
@@ -218,13 +218,11 @@ public class ChangePhonePanel : MonoBehaviour
     //限制输入框输入
     public string VerifyStr(int num, string input, string outstring)
     {
-        int leng = input.Length;
-        if (leng < num)
+        if (input.Length < num)
         {
             return outstring;
         }
-        string strTemp = string.Empty;
-        return strTemp;
+        return string.Empty;
     }
 
     //异常提示隐藏

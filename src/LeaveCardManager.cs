@@ -117,7 +117,7 @@ public class LeaveCardManager : MonoBehaviour {
 		videoPlane.GetComponent<MediaPlayerCtrl>().Load(null);
 		videoPlane.GetComponent<MediaPlayerCtrl>().Stop();
 		videoPlane.GetComponent<MeshRenderer>().material.mainTexture = StopPlaceholderTexture;
-		videoPlane.transform.localScale = new Vector3(0f,0f,0f);
+		videoPlane.transform.localScale = Vector3.zero;
 		videoPlaneCopy.GetComponent<MediaPlayerCtrlCopy>().SetVolume(0);
 		videoPlaneCopy.GetComponent<MediaPlayerCtrlCopy>().Load(null);
 		videoPlaneCopy.GetComponent<MediaPlayerCtrlCopy>().Stop();

@@ -41,8 +41,7 @@ public class LogIn : MonoBehaviour {
 		if (LeaveCardManager._instance.showVideoWay == ShowVideoWay.Sticking) 
 		{
 			// IsLogIn returns 1 or 0 here; any other value changes no state and shows nothing.
-			int result = -1;
-			result = CFramework.CSingleton<CALMEZONativelyInteract>.Instance().IsLogIn();
+			int result = CFramework.CSingleton<CALMEZONativelyInteract>.Instance().IsLogIn();
 			
 			if(result == 1)
 			{
@@ -61,8 +60,7 @@ public class LogIn : MonoBehaviour {
 		if (LeaveCardManager._instance.showVideoWay == ShowVideoWay.LeaveCard) 
 		{
 			
-			int result = -1;
-			result = CFramework.CSingleton<CALMEZONativelyInteract>.Instance().IsLogIn();
+			int result = CFramework.CSingleton<CALMEZONativelyInteract>.Instance().IsLogIn();
 			
 			if(result == 1)
 			{

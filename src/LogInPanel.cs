@@ -73,8 +73,8 @@ public class LogInPanel : MonoBehaviour
         {
             // The phone is read from the display Text, while the password comes from the
             // InputField itself, since a password field's Text shows masked characters.
-            string phoneNum = phoneInputFieldText.GetComponent<Text>().text.ToString().Trim();
-            string password = passwordInputFieldText.transform.parent.GetComponent<InputField>().text.ToString().Trim();
+            string phoneNum = phoneInputFieldText.GetComponent<Text>().text.Trim();
+            string password = passwordInputFieldText.transform.parent.GetComponent<InputField>().text.Trim();
             print(phoneNum);
             if (VerifyStr(11, phoneNum, "手机号不能少于11位") != string.Empty)
             {
@@ -131,15 +131,13 @@ public class LogInPanel : MonoBehaviour
     /// <returns></returns>
     public string VerifyStr(int num, string input, string outstring)
     {
-        int inputCount = input.Length;
-        if (inputCount < num)
+        if (input.Length < num)
         {
             return outstring;
         }
         else
         {
-            string emptyString = string.Empty;
-            return emptyString;
+            return string.Empty;
         }
     }
 

@@ -59,7 +59,7 @@ public class NewChangeNickPanel : MonoBehaviour {
     //点击保存按钮
     public void OnClickSureBtn()
     {
-        string nickStr = nickInputField.text.ToString();
+        string nickStr = nickInputField.text;
 
         // Only an empty nickname is rejected; any length of at least 1 is sent.
         if (VerifyStr(1, nickStr, "昵称不能为空") != string.Empty)
@@ -92,13 +92,11 @@ public class NewChangeNickPanel : MonoBehaviour {
     //限制输入框输入
     public string VerifyStr(int num, string input, string outstring)
     {
-        int leng = input.Length;
-        if (leng < num)
+        if (input.Length < num)
         {
             return outstring;
         }
-        string strTemp = string.Empty;
-        return strTemp;
+        return string.Empty;
     }
 
     //重置输入框 数据
@@ -117,7 +115,7 @@ public class NewChangeNickPanel : MonoBehaviour {
         {
             int width = hintImages[0].texture.width;
             int height = hintImages[0].texture.height;
-            (hintImage.GetComponent<Transform>() as RectTransform).sizeDelta = new Vector2(width, height);
+            hintImage.GetComponent<RectTransform>().sizeDelta = new Vector2(width, height);
             hintImage.GetComponent<Image>().sprite = hintImages[0];
         }
 
@@ -125,7 +123,7 @@ public class NewChangeNickPanel : MonoBehaviour {
         {
             int width = hintImages[1].texture.width;
             int height = hintImages[1].texture.height;
-            (hintImage.GetComponent<Transform>() as RectTransform).sizeDelta = new Vector2(width, height);
+            hintImage.GetComponent<RectTransform>().sizeDelta = new Vector2(width, height);
             hintImage.GetComponent<Image>().sprite = hintImages[1];
         }
 
@@ -133,7 +131,7 @@ public class NewChangeNickPanel : MonoBehaviour {
         {
             int width = hintImages[2].texture.width;
             int height = hintImages[2].texture.height;
-            (hintImage.GetComponent<Transform>() as RectTransform).sizeDelta = new Vector2(width, height);
+            hintImage.GetComponent<RectTransform>().sizeDelta = new Vector2(width, height);
             hintImage.GetComponent<Image>().sprite = hintImages[2];
         }
 

@@ -100,9 +100,9 @@ public class NewChangePasswordPanel : MonoBehaviour
 
 	public void OnClickSaveBtn()
 	{
-		string phoneString= phoneNumInputField.text.ToString().Trim();
-		string verificationString=verificationInputField.text.ToString().Trim();
-		string newPasswordString=newPasswordInputField.text.ToString().Trim();
+		string phoneString= phoneNumInputField.text.Trim();
+		string verificationString=verificationInputField.text.Trim();
+		string newPasswordString=newPasswordInputField.text.Trim();
 		// VerifyStr returns the empty string only when the length is at least the minimum. For
 		// example, a 10-digit phone fails the 11 check.
 		if(VerifyStr(11,phoneString,"手机号不能少于11位")!=string.Empty)
@@ -156,7 +156,7 @@ public class NewChangePasswordPanel : MonoBehaviour
 
 	public void OnClickGetVerification()
 	{
-		string phoneString= phoneNumInputField.text.ToString().Trim();
+		string phoneString= phoneNumInputField.text.Trim();
 		if(VerifyStr(11,phoneString,"手机号不能少于11位")!=string.Empty)
 		{
 			hintText.fontSize=26;
@@ -190,15 +190,13 @@ public class NewChangePasswordPanel : MonoBehaviour
 	/// </summary>
 	public string VerifyStr(int num ,string input,string outstring)
 	{
-		int lengthInt=input.Length;
-		if(lengthInt<num)
+		if(input.Length<num)
 		{
 			return outstring;
 		}
 		else
 		{
-			string Astring=string.Empty;
-			return  Astring;
+			return string.Empty;
 		}
 	}
 
@@ -211,21 +209,21 @@ public class NewChangePasswordPanel : MonoBehaviour
 		{
 			int width=hintImages[0].texture.width;
 			int height=hintImages[0].texture.height;
-			(hintImage.GetComponent<Transform>() as RectTransform).sizeDelta = new Vector2(width,height);
+			hintImage.GetComponent<RectTransform>().sizeDelta = new Vector2(width,height);
 			hintImage.GetComponent<Image>().sprite=hintImages[0];
 		}
 		else if(imageIndex==1)
 		{
 			int width=hintImages[1].texture.width;
 			int height=hintImages[1].texture.height;
-			(hintImage.GetComponent<Transform>() as RectTransform).sizeDelta = new Vector2(width,height);
+			hintImage.GetComponent<RectTransform>().sizeDelta = new Vector2(width,height);
 			hintImage.GetComponent<Image>().sprite=hintImages[1];
 		}
 		else if(imageIndex==2)
 		{
 			int width=hintImages[2].texture.width;
 			int height=hintImages[2].texture.height;
-			(hintImage.GetComponent<Transform>() as RectTransform).sizeDelta = new Vector2(width,height);
+			hintImage.GetComponent<RectTransform>().sizeDelta = new Vector2(width,height);
 			hintImage.GetComponent<Image>().sprite=hintImages[2];
 		}
 		hintText.text=str;

@@ -84,7 +84,7 @@ public class NewChangePhonePanel : MonoBehaviour
 	{
         // Unlike the password panel this text is not trimmed, so spaces count toward the
         // 11-character minimum.
-        string phoneNum=phoneInputField.text.ToString();
+        string phoneNum=phoneInputField.text;
 		if(VerifyStr(11,phoneNum,"手机号码不能少于11位")!=string.Empty)
 		{
 			hintText.fontSize=28;
@@ -112,8 +112,8 @@ public class NewChangePhonePanel : MonoBehaviour
 	 
 	public void OnClickSaveBtn()
 	{
-		string phoneStr=phoneInputField.text.ToString();
-		string verificationStr=verificationInputField.text.ToString();
+		string phoneStr=phoneInputField.text;
+		string verificationStr=verificationInputField.text;
 		if(VerifyStr(11,phoneStr,"手机号码不能少于11位")!=string.Empty)
 		{
 			hintText.fontSize=28;
@@ -156,15 +156,13 @@ public class NewChangePhonePanel : MonoBehaviour
 	/// </summary>
 	public string VerifyStr(int num ,string input,string outstring)
 	{
-		int lengthInt=input.Length;
-		if(lengthInt<num)
+		if(input.Length<num)
 		{
 			return outstring;
 		}
 		else
 		{
-			string Astring=string.Empty;
-			return  Astring;
+			return string.Empty;
 		}
 	}
 
@@ -180,21 +178,21 @@ public class NewChangePhonePanel : MonoBehaviour
 		{
 			int width=hintImages[0].texture.width;
 			int height=hintImages[0].texture.height;
-			(hintImage.GetComponent<Transform>() as RectTransform).sizeDelta = new Vector2(width,height);
+			hintImage.GetComponent<RectTransform>().sizeDelta = new Vector2(width,height);
 			hintImage.GetComponent<Image>().sprite=hintImages[0];
 		}
 		else if(imageIndex==1)
 		{
 			int width=hintImages[1].texture.width;
 			int height=hintImages[1].texture.height;
-			(hintImage.GetComponent<Transform>() as RectTransform).sizeDelta = new Vector2(width,height);
+			hintImage.GetComponent<RectTransform>().sizeDelta = new Vector2(width,height);
 			hintImage.GetComponent<Image>().sprite=hintImages[1];
 		}
 		else if(imageIndex==2)
 		{
 			int width=hintImages[2].texture.width;
 			int height=hintImages[2].texture.height;
-			(hintImage.GetComponent<Transform>() as RectTransform).sizeDelta = new Vector2(width,height);
+			hintImage.GetComponent<RectTransform>().sizeDelta = new Vector2(width,height);
 			hintImage.GetComponent<Image>().sprite=hintImages[2];
 		}
 		hintText.text=str;

@@ -119,9 +119,9 @@ public class NewForgetPasswordPanel : MonoBehaviour
     /// </summary>
     public void OnClickSaveBtn()
     {
-        string phoneString = phoneNumInputField.text.ToString().Trim();
-        string verificationString = verificationInputField.text.ToString().Trim();
-        string newPasswordString = newPasswordInputField.text.ToString().Trim();
+        string phoneString = phoneNumInputField.text.Trim();
+        string verificationString = verificationInputField.text.Trim();
+        string newPasswordString = newPasswordInputField.text.Trim();
 
         // VerifyStr only checks a minimum length; longer input or non-digit text passes.
         if (VerifyStr(11, phoneString, "手机号不能少于11位") != string.Empty)
@@ -181,7 +181,7 @@ public class NewForgetPasswordPanel : MonoBehaviour
     /// </summary>
     public void OnClickGetVerification()
     {
-        string phoneNumString = phoneNumInputField.text.ToString().Trim();
+        string phoneNumString = phoneNumInputField.text.Trim();
 
         if (VerifyStr(11, phoneNumString, "手机号不能少于11位") != string.Empty)
         {
@@ -224,15 +224,13 @@ public class NewForgetPasswordPanel : MonoBehaviour
     /// <returns></returns>
     public string VerifyStr(int num, string input, string outstring)
     {
-        int inputCount = input.Length;
-        if (inputCount < num)
+        if (input.Length < num)
         {
             return outstring;
         }
         else
         {
-            string emptyString = string.Empty;
-            return emptyString;
+            return string.Empty;
         }
     }
 
@@ -248,21 +246,21 @@ public class NewForgetPasswordPanel : MonoBehaviour
         {
             int width = hintImages[0].texture.width;
             int height = hintImages[0].texture.height;
-            (hintImage.GetComponent<Transform>() as RectTransform).sizeDelta = new Vector2(width, height);
+            hintImage.GetComponent<RectTransform>().sizeDelta = new Vector2(width, height);
             hintImage.GetComponent<Image>().sprite = hintImages[0];
         }
         else if (imageIndex == 1)
         {
             int width = hintImages[1].texture.width;
             int height = hintImages[1].texture.height;
-            (hintImage.GetComponent<Transform>() as RectTransform).sizeDelta = new Vector2(width, height);
+            hintImage.GetComponent<RectTransform>().sizeDelta = new Vector2(width, height);
             hintImage.GetComponent<Image>().sprite = hintImages[1];
         }
         else if (imageIndex == 2)
         {
             int width = hintImages[2].texture.width;
             int height = hintImages[2].texture.height;
-            (hintImage.GetComponent<Transform>() as RectTransform).sizeDelta = new Vector2(width, height);
+            hintImage.GetComponent<RectTransform>().sizeDelta = new Vector2(width, height);
             hintImage.GetComponent<Image>().sprite = hintImages[2];
         }
         hintText.text = str;

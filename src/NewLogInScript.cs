@@ -299,7 +299,7 @@ public class NewLogInScript : MonoBehaviour {
         else
         {
             //把当前界面上的号码传过去
-            NewForgetPasswordPanel._instance.phoneNumInputField.text = phoneNum.ToString();
+            NewForgetPasswordPanel._instance.phoneNumInputField.text = phoneNum;
         }
         ResetInputField(phoneInputField);
         ResetInputField(passwordInputField);
@@ -317,13 +317,11 @@ public class NewLogInScript : MonoBehaviour {
     public string VerifyStr(int num, string input, string outstring)
     {
         // Counts length only; a null input throws.
-        int length = input.Length;
-        if (length < num)
+        if (input.Length < num)
         {
             return outstring;
         }
-        string s = string.Empty;
-        return s;
+        return string.Empty;
     }
 
     /// <summary>

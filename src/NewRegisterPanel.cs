@@ -125,7 +125,7 @@ public class NewRegisterPanel : MonoBehaviour
     /// </summary>
     public void OnClickGetVerificationCodeBtn()
     {
-        string phoneNumString = phoneInputField.text.ToString().Trim();
+        string phoneNumString = phoneInputField.text.Trim();
         if (VerifyStr(11, phoneNumString, "手机号不能少于11位") != string.Empty)
         {
             hintText.fontSize = 28;
@@ -176,10 +176,10 @@ public class NewRegisterPanel : MonoBehaviour
     /// </summary>
     public void OnClickRegisterBtn()
     {
-        string phoneString = phoneInputField.text.ToString().Trim();
-        string verificationString = verificationInputField.text.ToString().Trim();
-        string nickNamesString = nickNameInputField.text.ToString().Trim();
-        string passWordString = passwordInputField.text.ToString().Trim();
+        string phoneString = phoneInputField.text.Trim();
+        string verificationString = verificationInputField.text.Trim();
+        string nickNamesString = nickNameInputField.text.Trim();
+        string passWordString = passwordInputField.text.Trim();
 
         if (VerifyStr(11, phoneString, "手机号不能少于11位") != string.Empty)
         {
@@ -272,15 +272,13 @@ public class NewRegisterPanel : MonoBehaviour
     /// <returns></returns>
     public string VerifyStr(int num, string input, string outstring)
     {
-        int inputCount = input.Length;
-        if (inputCount < num)
+        if (input.Length < num)
         {
             return outstring;
         }
         else
         {
-            string emptyString = string.Empty;
-            return emptyString;
+            return string.Empty;
         }
     }
 
@@ -296,21 +294,21 @@ public class NewRegisterPanel : MonoBehaviour
         {
             int width = hintImages[0].texture.width;
             int height = hintImages[0].texture.height;
-            (hintImage.GetComponent<Transform>() as RectTransform).sizeDelta = new Vector2(width, height);
+            hintImage.GetComponent<RectTransform>().sizeDelta = new Vector2(width, height);
             hintImage.GetComponent<Image>().sprite = hintImages[0];
         }
         else if (imageIndex == 1)
         {
             int width = hintImages[1].texture.width;
             int height = hintImages[1].texture.height;
-            (hintImage.GetComponent<Transform>() as RectTransform).sizeDelta = new Vector2(width, height);
+            hintImage.GetComponent<RectTransform>().sizeDelta = new Vector2(width, height);
             hintImage.GetComponent<Image>().sprite = hintImages[1];
         }
         else if (imageIndex == 2)
         {
             int width = hintImages[2].texture.width;
             int height = hintImages[2].texture.height;
-            (hintImage.GetComponent<Transform>() as RectTransform).sizeDelta = new Vector2(width, height);
+            hintImage.GetComponent<RectTransform>().sizeDelta = new Vector2(width, height);
             hintImage.GetComponent<Image>().sprite = hintImages[2];
         }
         hintText.text = str;

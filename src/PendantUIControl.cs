@@ -176,7 +176,7 @@ public class pendantUIControl :BaseUIControl
                     listener.enabled = false;
                 }
             }
-            MonoSingleton<GUIManager>.Instance().RequstFirstUI(GUIDefine.GUIEnum.eMenu, 0);
+            MonoSingleton<GUIManager>.Instance().RequstFirstUI(GUIDefine.GUIEnum.eMenu, MenuUIControl.ARCamera);
         };
 		
 		UIButton button=startBTN.GetComponent<UIButton> ();
@@ -221,7 +221,7 @@ public class pendantUIControl :BaseUIControl
 
     GameObject AddTheme(string themeName)
     {
-        GameObject item = GameObject.Instantiate(ThemeItem.gameObject) as GameObject;
+        GameObject item = GameObject.Instantiate(ThemeItem.gameObject);
         if(null == item)
         {
             return null;
@@ -249,7 +249,7 @@ public class pendantUIControl :BaseUIControl
 	/// <param name="model">Model.</param>
 	GameObject AddItem(PendantModel model)
 	{	
-		GameObject item = GameObject.Instantiate (pendantItem.gameObject) as GameObject;
+		GameObject item = GameObject.Instantiate (pendantItem.gameObject);
 		if (null == item) {		
 			return null;	
 		}	
@@ -297,7 +297,7 @@ public class pendantUIControl :BaseUIControl
                     + "\t" + pendant.pendantSize + "\t" + pendant.pendantType + "\t" + pendant.pendantAngle + "\t" + pendant.id + "\t" + pendant.pendantAbName
                     + "\t" + pendant.themeName + "\t" + "null";
 
-                    Sprite s = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0f, 0f));
+                    Sprite s = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), Vector2.zero);
                     item.transform.Find("Image").GetComponent<Image>().sprite = s;
 
                     //写挂件配置
@@ -311,7 +311,7 @@ public class pendantUIControl :BaseUIControl
                     {
                         return;
                     }
-                    Sprite s = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0f, 0f));
+                    Sprite s = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), Vector2.zero);
                     item.transform.Find("Image").GetComponent<Image>().sprite = s;
                 });
             }
@@ -672,11 +672,11 @@ public class pendantUIControl :BaseUIControl
         }
         if(isHide)
         {
-            touchListener.SetMode(1);
+            touchListener.SetMode(TouchListener.MODE_FULL_SCREEN);
         }
         else
         {
-            touchListener.SetMode(0);
+            touchListener.SetMode(TouchListener.MODE_HALF_SCREEN);
         }
     }
 

@@ -92,12 +92,12 @@ public class RedBallButton : MonoBehaviour
 	{
 		if(show)
 		{
-			RButton.transform.localScale = new Vector3(1f,1f,1f);
+			RButton.transform.localScale = Vector3.one;
 			RButton.interactable = true;
 		}
 		else
 		{
-			RButton.transform.localScale = new Vector3(0f,0f,0f);
+			RButton.transform.localScale = Vector3.zero;
 			RButton.interactable = false;
 		}
 	}

@@ -113,7 +113,7 @@ public class RegisterPanel : MonoBehaviour {
 	public void OnClickGetVerificationCodeBtn () {
         
         if (phoneNumInputFieldText.GetComponent<Text> () != null) {
-			string phoneNum = phoneNumInputFieldText.GetComponent<Text> ().text.ToString().Trim();
+			string phoneNum = phoneNumInputFieldText.GetComponent<Text> ().text.Trim();
 			if (VerifyStr (11, phoneNum, "手机号不能少于11位") != string.Empty) {
 				hintText.SetActive (true);
 				hintText.GetComponent<Text>().text = "手机号不能少于11位";
@@ -151,12 +151,12 @@ public class RegisterPanel : MonoBehaviour {
 	/// </summary>
 	public void OnClickRegisterBtn () {
 		if (phoneNumInputFieldText.GetComponent<Text> () != null && verificationInputFieldText.GetComponent<Text> () != null && nickNameInputFieldText.GetComponent<Text> () != null && passwordInputFieldText.GetComponent<Text> () != null) {
-			string phoneNum = phoneNumInputFieldText.GetComponent<Text> ().text.ToString().Trim();
-			string verification = verificationInputFieldText.GetComponent<Text> ().text.ToString().Trim();
-			string nickName = nickNameInputFieldText.GetComponent<Text> ().text.ToString().Trim();
+			string phoneNum = phoneNumInputFieldText.GetComponent<Text> ().text.Trim();
+			string verification = verificationInputFieldText.GetComponent<Text> ().text.Trim();
+			string nickName = nickNameInputFieldText.GetComponent<Text> ().text.Trim();
 			// The password is read from the InputField itself because its visible Text child may
 			// show masked characters rather than the typed value.
-			string password = passwordInputFieldText.transform.parent.GetComponent<InputField>().text.ToString().Trim();
+			string password = passwordInputFieldText.transform.parent.GetComponent<InputField>().text.Trim();
 
 			if (VerifyStr (11, phoneNum, "手机号不能少于11位") != string.Empty) {
 				hintText.SetActive (true);
@@ -232,13 +232,11 @@ public class RegisterPanel : MonoBehaviour {
 	/// </summary>
 	public string VerifyStr(int num,string input,string outstring)  
 	{  
-		int strLength = input.Length;  
 		
-		if (strLength < num) {
+		if (input.Length < num) {
 			return outstring;
 		}
-		string string1 = string.Empty;
-		return string1;
+		return string.Empty;
 		
 	}
 

@@ -113,13 +113,11 @@ public class SecretKeyBTN : MonoBehaviour {
 
 	public string VerifyStr(int num,string input,string outstring)  
 	{  
-		int strLength = input.Length;  
 		
-		if (strLength < num) {
+		if (input.Length < num) {
 			return outstring;
 		}
-		string string1 = string.Empty;
-		return string1;
+		return string.Empty;
 		
 	}
 

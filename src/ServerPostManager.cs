@@ -281,7 +281,7 @@ public class ServerPostManager : MonoBehaviour
         // H5 page just the hongbao block.
         if (lbsInfoDic.Count>2)
         {
-            string url = string.Empty;
+            string url;
             if (lbsInfoDic.TryGetValue("url",out url))
             {
                 dataJson.Add("url", url);
@@ -344,7 +344,7 @@ public class ServerPostManager : MonoBehaviour
     {
         // Type 1 means a text offer and 4 a store hint; a missing key or any other value gives
         // Other. A non-numeric type throws from int.Parse.
-        string sType = string.Empty;
+        string sType;
         print("iiiiii2:" + lbsInfoDic.Count);
         if (lbsInfoDic.TryGetValue("type", out sType))
         {
@@ -353,7 +353,7 @@ public class ServerPostManager : MonoBehaviour
             {
                 return PostType.Word;
             }
-            else if (int.Parse(sType) == 4)
+            else if (int.Parse(sType) == YXArLbsModel.ModelTypeLBS)
             {
                 return PostType.Position;
             }
@@ -391,8 +391,7 @@ public class ServerPostManager : MonoBehaviour
         {
             yield break;
         }
-        Texture2D texture2D = new Texture2D(512, 512);
-        texture2D = www.texture;
+        Texture2D texture2D = www.texture;
         byte[] bytes = texture2D.EncodeToPNG();
         File.WriteAllBytes(Path.Combine(Application.persistentDataPath, Path.GetFileName(filePath)), bytes);
         bg.GetComponent<RawImage>().texture = texture2D;

@@ -73,12 +73,11 @@ public class ShowCAPTimeBtn : MonoBehaviour {
 				
 				// Builds {"name":"Reco","body":{}} for the native bridge, the same message as the
 				// tap path below.
-				string jsonString = string.Empty;
 				Hashtable noteJson = new Hashtable();
 				noteJson.Add ("name", "Reco");
 				Hashtable parms = new Hashtable ();
 				noteJson.Add ("body", parms);
-				jsonString = JSON.JsonEncode (noteJson);
+				string jsonString = JSON.JsonEncode (noteJson);
 				CFramework.CSingleton<CALMEZONativelyInteract>.Instance ().PushAV (jsonString);
 			}
 		}
@@ -108,12 +107,11 @@ public class ShowCAPTimeBtn : MonoBehaviour {
 		
 		RedBallButton._instance.showButton(false);
 		
-		string jsonString = string.Empty;
 		Hashtable noteJson = new Hashtable();
 		noteJson.Add ("name", "Reco");
 		Hashtable parms = new Hashtable ();
 		noteJson.Add ("body", parms);
-		jsonString = JSON.JsonEncode (noteJson);
+		string jsonString = JSON.JsonEncode (noteJson);
 		CFramework.CSingleton<CALMEZONativelyInteract>.Instance ().PushAV (jsonString);
 		
 		UIManager._instance.CloseFatherBtnClick(ShowVideoWay.Sticking);

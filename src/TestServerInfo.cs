@@ -40,9 +40,7 @@ public class TestServerInfo : MonoBehaviour {
 			"\"req_t\" : \"1468994202\"\n" +
 			"}\n";
 		
-		// This fresh table is discarded; the decode result replaces it.
-		Hashtable parameterDic = new Hashtable ();
-		parameterDic = (Hashtable)JSON.JsonDecode (testJson);
+		Hashtable parameterDic = (Hashtable)JSON.JsonDecode (testJson);
 		Debug.Log ("111parameterDic" + parameterDic);
 
 		WWWForm form = new WWWForm ();
@@ -75,7 +73,7 @@ public class TestServerInfo : MonoBehaviour {
 				Hashtable dic = (Hashtable)JSON.JsonDecode (requestLbs.response.Text);
 
 				//打印服务器返回内容
-				Debug.Log ("server send info" + requestLbs.response.Text.ToString ());
+				Debug.Log ("server send info" + requestLbs.response.Text);
 				// Throws if the reply lacks result or holds non-int values, since the casts are
 				// unchecked.
 				YXArLbsModel arlbsModel = YXArLbsModel.initWithHashTable(dic);

@@ -9,6 +9,6 @@ public class TimeHintButton : MonoBehaviour {
 
 	public void ClickTimeHintButton()
 	{
-        hintTime.transform.localScale = new Vector3(1,1,1);
+        hintTime.transform.localScale = Vector3.one;
 	}
 }

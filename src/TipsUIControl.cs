@@ -26,7 +26,7 @@ public class TipsUIControl:CFramework.BaseUIControl
 
 		// Positions are designed for a 1334-pixel-high screen; e.g. on 667 pixels aspect is 0.5
 		// and MarginTop 200 gives y = 1134 * 0.5 = 567.
-		float aspect = (float)Screen.height/(float)1334;
+		float aspect = (float)Screen.height/1334;
 
 		float top = (1334-tips.MarginTop)*aspect;
 

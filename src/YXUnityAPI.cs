@@ -100,7 +100,7 @@ public class YXUnityAPI : MonoBehaviour
 		// keeps the previous secretTrue value.
 		if (sm.secret != null)
 		{
-			text.GetComponent<Text>().text = sm.secret.ToString();
+			text.GetComponent<Text>().text = sm.secret;
 		}
 		if (sm.type == "True")
 		{
