@@ -47,11 +47,11 @@ public class CAPBTN : MonoBehaviour
         // Records briefly at startup and stops after one second, so the recording a first launch
         // would begin is cut short.
         Everyplay.StartRecording();
-        StartCoroutine(StopCAPForFirset());
+        StartCoroutine(StopCAPForFirst());
     }
 
     // 第一次进游戏会录制一段视频 在此短暂录制后立即停止 使第一次录制的视频终止
-    IEnumerator StopCAPForFirset()
+    IEnumerator StopCAPForFirst()
     {
         yield return new WaitForSeconds(1f);
         Everyplay.StopRecording();

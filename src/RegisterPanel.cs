@@ -216,9 +216,8 @@ public class RegisterPanel : MonoBehaviour {
 					}
 			});
 		}
-        // Runs after every attempt, including early returns that skip it? No: only when validation
-        // passes or a Text component is missing; it resets the countdown and sets timeOver so a
-        // new code must be requested.
+        // Runs when validation passes or a Text component is missing: it resets the countdown and
+        // sets timeOver, so a new code must be requested.
         isClickGetVerificationCodeBtn = false;                                 
         timeOver = true;                                                     
         timer = 0;                                                          
